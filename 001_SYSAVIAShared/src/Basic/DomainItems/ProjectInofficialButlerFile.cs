@@ -1,0 +1,26 @@
+using System;
+
+namespace SYSAVIA.Shared.Basic.DomainItems
+{
+    public class ProjectInofficialButlerFile
+    {
+        #region Public properties
+
+        /// <summary>
+        /// Holds the link row's own id, separate from the two ids it links.
+        /// </summary>
+        public Guid Id { get; set; }
+
+        /// <summary>
+        /// Gets or sets the inofficial butler file identifier.
+        /// </summary>
+        public Guid InofficialButlerFileId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the project identifier.
+        /// </summary>
+        public Guid ProjectId { get; set; }
+
+        #endregion
+    }
+}
