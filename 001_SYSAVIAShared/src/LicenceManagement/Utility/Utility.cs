@@ -1,0 +1,4 @@
+// ManagementAdapter imports this namespace; nothing in it is used.
+namespace SYSAVIA.Shared.LicenceManagement.Utility
+{
+}
