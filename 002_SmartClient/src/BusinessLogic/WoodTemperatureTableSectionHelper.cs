@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SmartClient.DomainItems;
-using SmartClient.DomainItems.LanguageItems;
 using SmartClient.UI;
 using SmartClient.UI.Controls;
 using Xamarin.Forms;

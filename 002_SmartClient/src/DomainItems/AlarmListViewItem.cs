@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using SmartClient.DomainItems.LanguageItems;
 using SmartClient.UI;
 using Xamarin.Forms;
 

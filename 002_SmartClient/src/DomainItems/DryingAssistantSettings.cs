@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using SYSAVIA.Shared.Util;
 using SmartClient.BusinessLogic;
-using SmartClient.DomainItems.LanguageItems;
+using static SmartClient.DomainItems.LanguageItems;
 using Xamarin.Forms;
 
 namespace SmartClient.DomainItems

@@ -1,6 +1,5 @@
-using SYSAVIA.Shared.Util;
 using SmartClient.BusinessLogic;
-using SmartClient.DomainItems.LanguageItems;
+using static SmartClient.DomainItems.LanguageItems;
 using Xamarin.Forms;
 
 namespace SmartClient.UI.Controls
