@@ -11,5 +11,6 @@ namespace SmartClient.BusinessLogic
 		CaptionDesc,
 		ValueAsc,
 		ValueDesc,
+		Default = CaptionAsc,
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using JetBrains.Annotations;
 using SmartClient.BusinessLogic.Interfaces;
 using SmartClient.DomainItems;
 using SQLite;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SmartClient.BusinessLogic.Interfaces;
 using SmartClient.DomainItems;
-using SmartClient.Core.webaccess;
 using Newtonsoft.Json;
 
 namespace SmartClient.BusinessLogic.Manager

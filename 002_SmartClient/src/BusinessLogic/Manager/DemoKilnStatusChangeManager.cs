@@ -44,7 +44,7 @@ namespace SmartClient.BusinessLogic.Manager
                 switch (request)
                 {
                     case KilnStateChangeRequest.StartContinue:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedContinue, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedContinue, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.StartContinueAt:
@@ -57,47 +57,47 @@ namespace SmartClient.BusinessLogic.Manager
                             if (phase != null)
                                 phaseName = phase.LangText;
                         }
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedContinue, preventSoftware: null, currentPhaseName: phaseName);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedContinue, userGroupIdForStartFunctionTest: null, phaseForContinue: phaseName);
                         break;
 
                     case KilnStateChangeRequest.StopFinish:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedFinish, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedFinish, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.StopBreak:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedBreak, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedBreak, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.FunctionTestStart:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.FunctionTest, preventSoftware: userGroupIdForStartFunctionTest);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.FunctionTest, userGroupIdForStartFunctionTest: userGroupIdForStartFunctionTest);
                         break;
 
                     case KilnStateChangeRequest.FunctionTestStop:
                         // Stopping a function test gives the same status as StopBreak.
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedBreak, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StoppedBreak, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.LogisticKilnDoingEmpty:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnDoingEmpty, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnDoingEmpty, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.LogisticKilnDoingFill:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnDoingFill, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnDoingFill, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.LogisticKilnEmpty:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnEmpty, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnEmpty, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.LogisticKilnFill:
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnFill, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.LogisticKilnFill, userGroupIdForStartFunctionTest: null);
                         break;
 
                     case KilnStateChangeRequest.StartNew:
 
                         // The status is set before the charge data is copied, so a reader during
                         // this step can see StartedNew with the previous batch's charge data.
-                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedNew, preventSoftware: null);
+                        demoMgr.SetKilnStatus(kilnId, clsEnumsDryingStatusMainNetPC.StartedNew, userGroupIdForStartFunctionTest: null);
 
 
                         // Without the demo charge manager, only the status changes and nothing is

@@ -79,11 +79,6 @@ namespace SmartClient.BusinessLogic.Manager
         }
         #endregion
 
-        #region Datenmember
-        private readonly ConcurrentDictionary<string, IList<TrendAttribute>> trendAttributesByLangId;
-        private readonly ConcurrentDictionary<Guid, IList<TrendValueWithDateTime>> trendValuesByKilnId;
-        #endregion
-
         #region Öffentliche Methoden
         public IList<TrendValueWithDateTime> GetCurrentPlcValues(Kiln kiln, List<int> trendIds)
         {

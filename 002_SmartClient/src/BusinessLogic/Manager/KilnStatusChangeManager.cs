@@ -66,7 +66,7 @@ namespace SmartClient.BusinessLogic.Manager
                         if (kilnSpecifications == null)
                             gateLiftKilns = new List<Guid>();
                         else
-                            gateLiftKilns = kilnSpecifications.Select(s => s.KilnId).ToList();
+                            gateLiftKilns = kilnSpecifications.Where(s => s.HasGateLift).Select(s => s.KilnId).ToList();
                     }
                 }
             }

@@ -7,7 +7,6 @@ using JetBrains.Annotations;
 
 
 using SmartClient.BusinessLogic.Interfaces;
-using SmartClient.BusinessLogic.Manager.FakeManager;
 
 namespace SmartClient.BusinessLogic.Manager
 {

@@ -4,8 +4,8 @@ using Newtonsoft.Json;
 using SmartClient.BusinessLogic.Interfaces;
 using SmartClient.Core.webaccess;
 using SmartClient.DomainItems;
-using SmartClient.Resources;
 using SmartClient.UI;
+using SYSAVIA.Shared.Basic.DomainItems.ET;
 using ServerInfo = SmartClient.DomainItems.ServerInfo;
 
 namespace SmartClient.BusinessLogic.Manager

@@ -64,7 +64,7 @@ namespace SmartClient.BusinessLogic.Manager
         }
 
         /// <summary>
-        /// Value has no Specified flag here, so it is always copied as is.
+        /// Use and Value are copied along with their Specified flags.
         /// </summary>
         private static WoodTemperatureValueInfo fromWebAccess(Core.webaccess.WoodTemperatureValueInfo info)
         {
@@ -73,7 +73,8 @@ namespace SmartClient.BusinessLogic.Manager
                 {
                     Use = info.Use,
                     UseSpecified = info.UseSpecified,
-                    Value = info.Value
+                    Value = info.Value,
+                    ValueSpecified = info.ValueSpecified
                 };
             return null;
         }

@@ -52,6 +52,54 @@ namespace SmartClient.Core.webaccess {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
     public delegate void ChangeDryingAssistantSettingsCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetBlocksCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetBlocksCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetAlarmsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetAlarmsCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetCurrentTrendDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetCurrentTrendDataCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetCurrentPlcValuesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetCurrentPlcValuesCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetCurrentDryingCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetCurrentDryingCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3062.0")]
+    public partial class GetDryingAssistantPreviewCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        internal GetDryingAssistantPreviewCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+        }
+    }
 }
 
 #pragma warning restore 1591

@@ -1,0 +1,12 @@
+namespace SmartClient.DomainItems
+{
+    /// <summary>
+    /// Platform the app runs on (Helper.CurrentDevice).
+    /// </summary>
+    public enum CurrentDevice
+    {
+        Android,
+        iOS,
+        Other
+    }
+}
