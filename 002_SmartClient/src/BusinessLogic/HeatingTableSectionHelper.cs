@@ -2,7 +2,6 @@ using System.Linq;
 using Xamarin.Forms;
 using SmartClient.UI;
 using SmartClient.DomainItems;
-using SmartClient.BackendCommunication;
 using SmartClient.UI.Controls;
 
 

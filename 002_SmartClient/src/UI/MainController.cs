@@ -127,7 +127,8 @@ namespace SmartClient.UI
                     (ex) =>
                     {
                         this.showLoginErrorMessage(loginPage, ex);
-                    }
+                    },
+                    null
                 );
 
                 // These flags are set as soon as ShowProgressDialog returns, which can be before
@@ -360,7 +361,7 @@ namespace SmartClient.UI
             }
         }
 
-        public void ShowLogin(ContentPage context, bool autoLoginIfPossible, bool showCertLinkRegardlessOfExistance)
+        public void ShowLogin(ContentPage context, bool autoLoginIfPossible, bool showCertLinkRegardlessOfExistance = false)
         {
             try
             {

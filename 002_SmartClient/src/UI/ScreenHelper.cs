@@ -42,9 +42,9 @@ namespace SmartClient.UI
 			// acknowledgeAllAlarms then does nothing.
 			var itemSource = alarmsListView.ItemsSource as List<AlarmListViewItem>; 
 			MainController.Instance.PlattformManager.ShowProgressDialog(Helper.GetLangText(LanguageItems.Global.AcknowledgingAlarms),
-				action: () => acknowledgeAllAlarms(itemSource), 
-				failedAction: ex => MBAlertDialog.ShowOkOnly(context, Helper.GetLangText(LanguageItems.Global.FailedToAcknowledgeAlarm), ex.Message), 
-				successAction: wasSuccessfull => executeCyclicRefreshActivity(true));
+				onThreadedAction: () => acknowledgeAllAlarms(itemSource), onSuccessfulAction: null,
+				onErrorAction: ex => MBAlertDialog.ShowOkOnly(context, Helper.GetLangText(LanguageItems.Global.FailedToAcknowledgeAlarm), ex.Message), 
+				onAfterThreadedAction: wasSuccessfull => executeCyclicRefreshActivity(true));
 		}
 
 		public static void AcknowledgeSelectedAlarm(ContentPage context, ListView alarmsListView, AlarmListViewItem selectedItem, Action<bool> executeCyclicRefreshActivity)
@@ -55,9 +55,9 @@ namespace SmartClient.UI
 				alarmsListView.SelectedItem = null;
 
 				MainController.Instance.PlattformManager.ShowProgressDialog(Helper.GetLangText(LanguageItems.Global.AcknowledgingAlarms),
-					action: () => ManagerFactory.Instance.KilnAlarmInfoManager.AcknowledgeAlarm(selectedItem.AlarmId),
-					failedAction: ex => MBAlertDialog.ShowOkOnly(context, Helper.GetLangText(LanguageItems.Global.FailedToAcknowledgeAlarm), ex.Message),
-					successAction: wasSuccessfull => executeCyclicRefreshActivity(true));
+					onThreadedAction: () => ManagerFactory.Instance.KilnAlarmInfoManager.AcknowledgeAlarm(selectedItem.AlarmId), onSuccessfulAction: null,
+					onErrorAction: ex => MBAlertDialog.ShowOkOnly(context, Helper.GetLangText(LanguageItems.Global.FailedToAcknowledgeAlarm), ex.Message),
+					onAfterThreadedAction: wasSuccessfull => executeCyclicRefreshActivity(true));
 			}
 		}
 
@@ -259,7 +259,7 @@ namespace SmartClient.UI
 			}
         }
 
-        public static void SetLanguageText(TableSection section, LanguageItem langItem)
+        public static void SetLanguageText(this TableSection section, LanguageItem langItem)
         {
             SetLanguageText(section, Helper.GetLangText(langItem));
         }
@@ -351,7 +351,7 @@ namespace SmartClient.UI
 		/// after the last listed predecessor that is present, scanning from the end of the list, or
 		/// at index 0 when none is present.
 		/// </summary>
-		public static bool TryGetInsertIndex(TableSection tableSection, ViewCell cellToInsert, out int insertIndex, params ViewCell[] possibleCellsBefore)
+		public static bool TryGetInsertIndex(this TableSection tableSection, ViewCell cellToInsert, out int insertIndex, params ViewCell[] possibleCellsBefore)
 		{
 			if (tableSection.Contains(cellToInsert))
 			{
@@ -563,7 +563,7 @@ namespace SmartClient.UI
                         context.SuspendCyclicRefreshActivity = false;
                     }
                 },
-                failedAction: ex =>
+                onSuccessfulAction: null, onErrorAction: ex =>
                 {
                     SettingsManager.Instance.LogNow(LogEntryType.Error, $"Refresh in page '{context.Title ?? string.Empty}' failed. Err={ex}");
 
@@ -591,7 +591,7 @@ namespace SmartClient.UI
                             MBAlertDialog.ShowOkOnlyAsync(context, errorTitle, ex.Message);
                         });
                     }
-                });
+                }, onAfterThreadedAction: null);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SmartClient.BusinessLogic;
+using SmartClient.DomainItems;
 using Xamarin.Forms;
 namespace SmartClient.UI.Controls
 {

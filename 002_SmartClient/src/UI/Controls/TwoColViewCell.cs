@@ -58,7 +58,7 @@ namespace SmartClient.UI.Controls
             }
         }
 
-        public TwoColViewCell(NamedSize col1Size, NamedSize col2Size, bool isCellEnabled = false,
+        public TwoColViewCell(NamedSize col1Size = NamedSize.Small, NamedSize col2Size = NamedSize.Medium, bool isCellEnabled = false,
             Color? col1TextColor = null, Color? col2TextColor = null)
         {
             var view = GridCreator.GetGrid(col1Size, col2Size, out col1Label, out col2Label);

@@ -22,14 +22,14 @@ namespace SmartClient.UI.ItemTemplates
 			};
 			// The status image and the log book image are bound independently and sit side by
 			// side, ahead of the name.
-			statusImage.SetBinding(Image.SourceProperty, nameof(KilnListViewItem.StatusImage));
+			statusImage.SetBinding(Image.SourceProperty, nameof(BlockListViewItem.StatusImage));
 
 			var logBookImage = new Image
 			{
 				Aspect = Aspect.AspectFit,
 				VerticalOptions = LayoutOptions.CenterAndExpand
 			};
-			logBookImage.SetBinding(Image.SourceProperty, nameof(KilnListViewItem.LogBookImage));
+			logBookImage.SetBinding(Image.SourceProperty, nameof(BlockListViewItem.LogBookImage));
 
 			var kilnNameLabel = new Label
 			{
@@ -38,12 +38,12 @@ namespace SmartClient.UI.ItemTemplates
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand
 			};
-			kilnNameLabel.SetBinding(Label.TextProperty, nameof(KilnListViewItem.KilnName));
+			kilnNameLabel.SetBinding(Label.TextProperty, nameof(BlockListViewItem.KilnName));
 
 			var infoLabel = new Label();
 			// Bound to FormattedText rather than Text, so InfoText must provide formatted text
 			// with spans.
-			infoLabel.SetBinding(Label.FormattedTextProperty, nameof(KilnListViewItem.InfoText));
+			infoLabel.SetBinding(Label.FormattedTextProperty, nameof(BlockListViewItem.InfoText));
 			var stackLayoutForImagesAndTextLabel = new StackLayout
 			{
 				Orientation = StackOrientation.Horizontal,

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using SmartClient.BusinessLogic.Manager;
-using SmartClient.BusinessLogic.Session;
 using SmartClient.DomainItems;
 using SmartClient.UI.Controls;
 using SmartClient.BusinessLogic;
@@ -74,7 +73,7 @@ namespace SmartClient.UI.Pages
             get { return true; }
         }
 
-        public AddOrUpdateLogBookEntryPage(Kiln kilnToShow, Guid? logBookEntryIdForUpdate) : base(true)
+        public AddOrUpdateLogBookEntryPage(Kiln kilnToShow, Guid? logBookEntryIdForUpdate = null) : base(true)
         {
             this.kilnToShow = kilnToShow;
             this.logBookEntryIdForUpdate = logBookEntryIdForUpdate;

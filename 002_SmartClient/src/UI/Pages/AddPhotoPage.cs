@@ -43,7 +43,7 @@ namespace SmartClient.UI.Pages
         #region Constructors
 
         public AddPhotoPage(Kiln kilnToShow, MediaFile mediaFile, Guid newDocumentId)
-            : base(isRealModalPage: true)
+            : base(isModalPage: true)
         {
             KilnToShow = kilnToShow;
             this.mediaFile = mediaFile;
@@ -243,7 +243,7 @@ namespace SmartClient.UI.Pages
                                      showSelectedKiln,
                                      GetLangText(LanguageItems.Global.RefreshFailed),
                                      () => ExecuteCyclicRefreshActivity(true),
-                                     isRealModalPage: true);
+                                     suspendIsPermanent: true);
         }
 
         #region Overrides of PageBase

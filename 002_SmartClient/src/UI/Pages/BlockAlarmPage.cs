@@ -32,7 +32,7 @@ namespace SmartClient.UI.Pages
 		#region Constructors
 
 		public BlockAlarmPage(Guid blockToShowInitially)
-			: base(isRealModalPage: false)
+			: base(isModalPage: false)
 		{
 			this.blockToShowInitially = blockToShowInitially;
 			createControls();
@@ -113,7 +113,7 @@ namespace SmartClient.UI.Pages
 				blockAlarms =
 					BusinessLogic.Manager.ManagerFactory.Instance.KilnAlarmInfoManager
 							.GetBlockAlarms(selectedBlock.Id);
-				itemSource = ScreenHelper.GetAlarmItemSource(blockAlarms);
+				itemSource = ScreenHelper.GetAlarmItemSource(blockAlarms, true);
 			}
 			ScreenHelper.RunOnUIThread(() =>
 									   {

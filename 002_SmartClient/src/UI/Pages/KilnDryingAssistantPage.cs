@@ -345,7 +345,7 @@ namespace SmartClient.UI.Pages
                 // back is also posted to the UI thread.
                 ScreenHelper.RunOnUIThread(() => windowTitle = GetWindowTitle());
                 MBAlertDialog.ShowOkOnly(this, windowTitle, $"Kammer '{kilnToShow.Name}' hat keine Holzfeuchtemessstellen.");
-                ScreenHelper.RunOnUIThread(NavigateBack);
+                ScreenHelper.RunOnUIThread(() => NavigateBack());
                 return;
             }
 

@@ -1,7 +1,5 @@
-using SYSAVIA.Binding.Xamarin;
 using SmartClient.BusinessLogic;
 using SmartClient.BusinessLogic.Manager;
-using SmartClient.BusinessLogic.Utils;
 using SmartClient.DomainItems;
 using SmartClient.UI.Controls;
 using SmartClient.UI.Controls.ListViews;

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using SmartClient.DomainItems;
 using SmartClient.BusinessLogic;
 using SmartClient.BusinessLogic.Manager;
-using SmartClient.BusinessLogic.Ressources;
 using SmartClient.UI.Controls;
 
 namespace SmartClient.UI.Pages
@@ -540,7 +539,7 @@ namespace SmartClient.UI.Pages
 		void tryShowSelectedKiln()
 		{
 			// On failure the retry action restarts the cyclic refresh.
-			this.ScreenHelper.TryRefresh(this, showSelectedKiln,
+			ScreenHelper.TryRefresh(this, showSelectedKiln,
 			                    GetLangText(LanguageItems.Global.RefreshFailed, ModifyColonType.NoChange),
 			                    () => this.ExecuteCyclicRefreshActivity(true));
 		}

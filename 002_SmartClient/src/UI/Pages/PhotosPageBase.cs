@@ -221,7 +221,7 @@ namespace SmartClient.UI.Pages
                 imageSource = ImageSource.FromStream(() => new MemoryStream(content.ToArray()));
             }, null, ex =>
             {
-                IxreZo.ShowOkOnly(this, Title, ex.Message);
+                MBAlertDialog.ShowOkOnly(this, Title, ex.Message);
             }, wasSuccessfull =>
             {
                 // The photo page opens only after a load that succeeded. Errors were already shown
@@ -372,7 +372,7 @@ namespace SmartClient.UI.Pages
                 string message = ex.Message;
                 // The message is shown without awaiting it, and the error is logged at the same
                 // time.
-                IxreZo.ShowOkOnlyAsync(this, "Camera", message, null);
+                MBAlertDialog.ShowOkOnlyAsync(this, "Camera", message, null);
                 SettingsManager.Instance.LogNow(LogEntryType.Error, message, ex);
             }
         }
