@@ -148,7 +148,7 @@ namespace SmartClient.BusinessLogic.Manager
             string powerValueString = Helper.FormatNumber(status.ElectricPower, 1);
             // Thermic energy is divided by 1000 before display with three decimals, so 12345
             // becomes 12.345.
-            string energyValueString = Helper.FormatNumber((status.ThermicEnergy / 1000), 3);
+            string energyValueString = Helper.FormatNumber((status.ThermicEnergy / 1000.0), 3);
             string kwValueString = status.ThermicPower.ToString();
 
             return new KilnStatusInfo(dryingValueString, dryingProgram, dryingPhase, durationProcess, processDuration, remainingTime, eta, finalMoistureValue, finalMoistureNominalValue, kilnName, state, currentPower, powerValueString, energyValueString, kwValueString,
