@@ -52,6 +52,8 @@ namespace SmartClient.BusinessLogic.Manager
 
             // Each login makes a new random id, replacing any earlier session.
             this.sessionId = Guid.NewGuid();
+            // As on a server: the demo's customer texts (none) replace those of an earlier login.
+            LanguageProvider.Instance.SetCustomerLanguageItems(server);
 
             return this.SessionId;
         }
