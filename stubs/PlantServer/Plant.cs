@@ -240,7 +240,7 @@ namespace PlantServer
 			string group = kiln == null ? "Anlage" : BlockName(kiln) + " " + kiln.Name;
 			var alarm = new Alarm
 			{
-				Id = Guid.NewGuid(), KilnId = kiln?.Id ?? Guid.Empty, Text = kiln == null ? text : "{KILNSHORTNAME}: " + text, TextId = MakeId("text " + text),
+				Id = Guid.NewGuid(), KilnId = kiln?.Id ?? Guid.Empty, Text = text, TextId = MakeId("text " + text),
 				Category = category, CategoryId = MakeId("category " + category), Group = group, GroupId = MakeId("group " + group),
 				Kind = kind, State = state, Activated = activated
 			};
