@@ -126,6 +126,34 @@ namespace SmartClient.Tests
         }
 
         [Fact]
+        public void AlarmPollingReportsTheCountAndThenThatAllAreAcknowledged()
+        {
+            login();
+            var alarms = ManagerFactory.Instance.KilnAlarmInfoManager;
+            var counts = new System.Collections.Concurrent.BlockingCollection<int>();
+            EventHandler<UnacknowledgedAlarmsEventArgs> onCount = (s, e) => counts.Add(e.Count);
+            EventHandler<EventArgs> onAll = (s, e) => counts.Add(0);
+            alarms.UnacknowledgedAlarms += onCount;
+            alarms.AllAlarmsAcknowledged += onAll;
+            try
+            {
+                alarms.StartListen();
+                Assert.True(counts.TryTake(out var count, TimeSpan.FromSeconds(30)));
+                Assert.Equal(3, count);
+
+                alarms.AcknowledgeAlarms(alarms.GetAlarms().Select(a => a.Id).ToList());
+                Assert.True(counts.TryTake(out count, TimeSpan.FromSeconds(30)));
+                Assert.Equal(0, count);
+            }
+            finally
+            {
+                alarms.StopListen();
+                alarms.UnacknowledgedAlarms -= onCount;
+                alarms.AllAlarmsAcknowledged -= onAll;
+            }
+        }
+
+        [Fact]
         public void StateChangesGoByUserGroupPlannedDryingPhaseOrAlone()
         {
             login();
