@@ -1,6 +1,5 @@
 // Stand-in for the plot renderer (OxyPlot.Xamarin.Forms): on a phone a platform renderer draws the
 // PlotView's model; here no renderer exists, so the view only holds its model and nothing is drawn.
-using OxyPlot;
 using Xamarin.Forms;
 
 namespace OxyPlot.Xamarin.Forms

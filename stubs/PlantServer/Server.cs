@@ -78,10 +78,10 @@ namespace PlantServer
 		/// <summary>Where each request is written, one line each (null: nowhere).</summary>
 		public TextWriter Log;
 
-		public Server(IDictionary<string, string> users, Plant plant = null)
+		public Server(IDictionary<string, string> users)
 		{
 			Users = new Dictionary<string, string>(users);
-			Plant = plant ?? Plant.CreateDefault();
+			Plant = Plant.CreateDefault();
 			using (var stream = typeof(Server).Assembly.GetManifestResourceStream("PlantServer.client.p12"))
 			using (var memory = new MemoryStream())
 			{
@@ -536,7 +536,7 @@ namespace PlantServer
 			doc.Note = (string)d["Note"];
 			doc.OriginalFileName = (string)d["OriginalFileName"];
 			if (content != null && content.Type != JTokenType.Null)
-				doc.Content = content.Type == JTokenType.String ? Convert.FromBase64String((string)content) : content.ToObject<byte[]>();
+				doc.Content = content.ToObject<byte[]>();
 			if (string.IsNullOrWhiteSpace(doc.Name) || doc.Content == null)
 				throw new HttpError(400, "A document needs a name and a content.");
 		}

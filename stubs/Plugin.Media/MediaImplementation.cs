@@ -48,9 +48,6 @@ namespace Plugin.Media
         /// </summary>
         public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
         {
-            if (!IsCameraAvailable)
-                throw new NotSupportedException("No photo library available.");
-
             return Task.FromResult(new MediaFile(getImageFile()));
         }
 
@@ -60,9 +57,6 @@ namespace Plugin.Media
         /// </summary>
         public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
         {
-            if (!IsCameraAvailable)
-                throw new NotSupportedException("No camera available.");
-
             var imageFile = getImageFile();
             var photoFile = Path.Combine(Path.GetTempPath(), "IMG_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + Path.GetExtension(imageFile));
             File.Copy(imageFile, photoFile, true);

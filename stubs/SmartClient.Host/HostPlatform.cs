@@ -4,7 +4,6 @@
 // hands on the hardware back button.
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using SmartClient.BusinessLogic.Interfaces;
 using Xamarin.Forms;
@@ -54,16 +53,14 @@ namespace SmartClient.Host
             }
 
             var dataFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            Directory.CreateDirectory(dataFolder);
 
             Ui = new UiLoop();
             Ui.ActionFailed += onActionFailed;
             Ui.AfterAction += updateVisiblePage;
 
-            Device.PlatformServices = new HostPlatformServices(Ui, Path.Combine(dataFolder, "IsolatedStorage"));
+            Device.PlatformServices = new HostPlatformServices(Ui);
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HostSystemResourcesProvider>();
-            DependencyService.Register<IDeserializer, HostDeserializer>();
             DependencyService.RegisterSingleton<IPlattformManager>(new HostPlattformManager(Ui, dataFolder));
             DependencyService.RegisterSingleton<IKilnAlarmNotificationManager>(new HostKilnAlarmNotificationManager());
             Dialogs = new HostDialogs();
@@ -73,16 +70,15 @@ namespace SmartClient.Host
         /// Creates the application on the UI thread and starts it, as a phone's activity does. An
         /// application loaded before is closed first: its visible page disappears.
         /// </summary>
-        public static Application LoadApplication(Func<Application> createApplication)
+        public static void LoadApplication(Func<Application> createApplication)
         {
             CloseApplication();
-            return Ui.Invoke(() =>
+            Ui.Invoke(() =>
             {
                 isClosed = false;
                 var application = createApplication();
                 Application.Current = application;
                 application.SendStart();
-                return application;
             });
         }
 

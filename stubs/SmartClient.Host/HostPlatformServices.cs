@@ -1,10 +1,8 @@
 // Stands in for the Xamarin.Forms platform (what Forms.Init sets up on a phone): the main-thread
-// dispatcher, timers, named font sizes, the theme, the assemblies, the isolated store and the
-// animation ticker, all of a text host with one UI thread.
+// dispatcher, named font sizes, the theme, the assemblies and the animation ticker, all of a text
+// host with one UI thread.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -21,14 +19,10 @@ namespace SmartClient.Host
     public class HostPlatformServices : IPlatformServices
     {
         private readonly UiLoop ui;
-        private readonly string isolatedStorageFolder;
-        // Running timers are kept here: a timer nobody refers to may be collected.
-        private readonly HashSet<Timer> timers = new HashSet<Timer>();
 
-        public HostPlatformServices(UiLoop ui, string isolatedStorageFolder)
+        public HostPlatformServices(UiLoop ui)
         {
             this.ui = ui;
-            this.isolatedStorageFolder = isolatedStorageFolder;
         }
 
         public bool IsInvokeRequired => !ui.IsOnUiThread;
@@ -114,19 +108,21 @@ namespace SmartClient.Host
             return new SizeRequest(Size.Zero);
         }
 
-        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        /// <summary>
+        /// Only images from an address load through this; the app shows none.
+        /// </summary>
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
         {
-            using (var client = new WebClient())
-            using (cancellationToken.Register(client.CancelAsync))
-            {
-                var data = await client.DownloadDataTaskAsync(uri);
-                return new MemoryStream(data);
-            }
+            throw new NotSupportedException("The app loads no images from an address.");
         }
 
+        /// <summary>
+        /// Only Application.Properties and the cache of images from an address use the store; the
+        /// app uses neither.
+        /// </summary>
         public IIsolatedStorageFile GetUserStoreForApplication()
         {
-            return new HostIsolatedStorageFile(isolatedStorageFolder);
+            throw new NotSupportedException("The app keeps nothing in the isolated store.");
         }
 
         /// <summary>
@@ -143,31 +139,11 @@ namespace SmartClient.Host
         }
 
         /// <summary>
-        /// The callback runs on the UI thread after each interval for as long as it returns true.
+        /// Neither the app nor Xamarin.Forms starts a timer.
         /// </summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
-            var timer = (Timer)null;
-            timer = new Timer(state => ui.Post(() =>
-            {
-                if (callback())
-                {
-                    timer.Change(interval, Timeout.InfiniteTimeSpan);
-                }
-                else
-                {
-                    lock (timers)
-                    {
-                        timers.Remove(timer);
-                    }
-                    timer.Dispose();
-                }
-            }), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
-            lock (timers)
-            {
-                timers.Add(timer);
-            }
-            timer.Change(interval, Timeout.InfiniteTimeSpan);
+            throw new NotSupportedException("The app starts no timer.");
         }
     }
 }

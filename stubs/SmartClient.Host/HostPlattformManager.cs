@@ -1,7 +1,6 @@
 // Stands in for the phone's platform services of the app (IPlattformManager): the progress
 // dialog, the device id, the OS version, the log mail, background tasks and the window handle.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -18,9 +17,7 @@ namespace SmartClient.Host
     {
         private readonly UiLoop ui;
         private readonly string dataFolder;
-        private readonly Dictionary<int, int> busyIdByTaskId = new Dictionary<int, int>();
         private readonly object deviceIdLocker = new object();
-        private int nextTaskId;
 
         public HostPlattformManager(UiLoop ui, string dataFolder)
         {
@@ -29,29 +26,16 @@ namespace SmartClient.Host
         }
 
         /// <summary>
-        /// The task counts as busy until EndBackgroundTask.
+        /// The task counts as busy until EndBackgroundTask; its id is the UI loop's busy id.
         /// </summary>
         public int BeginBackgroundTask(string taskName)
         {
-            lock (busyIdByTaskId)
-            {
-                var taskId = ++nextTaskId;
-                busyIdByTaskId[taskId] = ui.BeginBusy();
-                return taskId;
-            }
+            return ui.BeginBusy();
         }
 
         public void EndBackgroundTask(int taskId)
         {
-            lock (busyIdByTaskId)
-            {
-                int busyId;
-                if (busyIdByTaskId.TryGetValue(taskId, out busyId))
-                {
-                    busyIdByTaskId.Remove(taskId);
-                    ui.EndBusy(busyId);
-                }
-            }
+            ui.EndBusy(taskId);
         }
 
         /// <summary>

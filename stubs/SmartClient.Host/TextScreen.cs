@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -24,7 +23,6 @@ namespace SmartClient.Host
     {
         private const string indent = "    ";
 
-        private readonly ConditionalWeakTable<ImageSource, string> imageDescriptions = new ConditionalWeakTable<ImageSource, string>();
         private List<Target> targets = new List<Target>();
 
         /// <summary>
@@ -359,9 +357,9 @@ namespace SmartClient.Host
             else if (element is ActivityIndicator || element is BoxView)
             {
             }
-            else if (element.GetType().GetProperty("Model")?.GetValue(element) is OxyPlot.PlotModel plotModel)
+            else if (element is OxyPlot.Xamarin.Forms.PlotView plotView && plotView.Model != null)
             {
-                lines.AddRange(renderPlot(plotModel));
+                lines.AddRange(renderPlot(plotView.Model));
             }
             else
             {
@@ -541,30 +539,18 @@ namespace SmartClient.Host
         }
 
         /// <summary>
-        /// What an image shows, as far as text can tell: the file name of an image file or of an
-        /// embedded image resource, else the size of its content.
+        /// What an image shows, as far as text can tell: the file name of an embedded image
+        /// resource, else the size of its content (the app's images are all streams).
         /// </summary>
-        private string describeImage(ImageSource source)
+        private static string describeImage(ImageSource source)
         {
             if (source == null || source.IsEmpty)
             {
                 return null;
             }
-            string description;
-            if (imageDescriptions.TryGetValue(source, out description))
-            {
-                return description;
-            }
 
-            if (source is FileImageSource fileSource)
-            {
-                description = Path.GetFileNameWithoutExtension(fileSource.File);
-            }
-            else if (source is UriImageSource uriSource)
-            {
-                description = uriSource.Uri?.ToString();
-            }
-            else if (source is StreamImageSource streamSource)
+            var description = (string)null;
+            if (source is StreamImageSource streamSource)
             {
                 var resourceName = getResourceName(streamSource.Stream, 0);
                 if (resourceName != null)
@@ -582,7 +568,6 @@ namespace SmartClient.Host
                     }
                 }
             }
-            imageDescriptions.Add(source, description);
             return description;
         }
 

@@ -80,27 +80,17 @@ namespace System.Data.SqlClient
                 return execute(createCommand(CommandText, transaction));
             }
 
-            // IF EXISTS (<select>) <then> ELSE <else>: the select and the branch run in one transaction.
+            // IF EXISTS (<select>) <then> ELSE <else>: the select, then the branch it picks.
             var open = match.Length - 1;
             var close = findClosingParenthesis(CommandText, open);
             var branches = elseKeyword.Split(CommandText.Substring(close + 1), 2);
-            var own = transaction == null ? ((SqlConnection)DbConnection).Inner.BeginTransaction() : null;
-            try
+            bool exists;
+            using (var check = createCommand("SELECT EXISTS " + CommandText.Substring(open, close - open + 1), transaction))
             {
-                bool exists;
-                using (var check = createCommand("SELECT EXISTS " + CommandText.Substring(open, close - open + 1), transaction ?? own))
-                {
-                    exists = Convert.ToInt64(check.ExecuteScalar()) == 1;
-                }
+                exists = Convert.ToInt64(check.ExecuteScalar()) == 1;
+            }
 
-                var result = execute(createCommand(exists ? branches[0] : branches[1], transaction ?? own));
-                own?.Commit();
-                return result;
-            }
-            finally
-            {
-                own?.Dispose();
-            }
+            return execute(createCommand(exists ? branches[0] : branches[1], transaction));
         }
 
         private SqliteCommand createCommand(string text, SqliteTransaction transaction)
@@ -108,14 +98,9 @@ namespace System.Data.SqlClient
             var command = new SqliteCommand(text, ((SqlConnection)DbConnection).Inner, transaction);
             foreach (SqlParameter parameter in parameters)
             {
-                var name = parameter.ParameterName.StartsWith("@") ? parameter.ParameterName : "@" + parameter.ParameterName;
-                if (parameter.Value == null)
-                {
-                    throw new InvalidOperationException($"The parameterized query expects the parameter '{name}', which was not supplied.");
-                }
-
+                // SQLite itself finds a name without its "@" and refuses a C# null value when the command runs.
                 // A Guid is kept as its text, so that the Guid columns compare and read back as text.
-                command.Parameters.AddWithValue(name, parameter.Value is Guid guid ? guid.ToString() : parameter.Value);
+                command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value is Guid guid ? guid.ToString() : parameter.Value);
             }
 
             return command;

@@ -112,8 +112,8 @@ namespace SmartClient.Tests
                 Assert.Equal("null", ((int?)null).GetSourceCode());
                 Assert.Equal("true", true.GetSourceCode());
                 Assert.Equal("new DateTime(2024, 5, 1, 14, 30, 15, 250, DateTimeKind.Utc)", new DateTime(2024, 5, 1, 14, 30, 15, 250, DateTimeKind.Utc).GetSourceCode());
-                Assert.Equal("new Guid(\"0f8fad5b-d9cb-469f-a165-70867728950e\")", new Guid("0f8fad5b-d9cb-469f-a165-70867728950e").GetSourceCode());
-                Assert.Equal("SollDirection.First", SollDirection.First.GetSourceCode());
+                // The item id of a trend value.
+                Assert.Equal("61", ((ushort)61).GetSourceCode());
             });
             Assert.Throws<NotSupportedException>(() => new object().GetSourceCode());
         }

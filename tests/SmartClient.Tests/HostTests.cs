@@ -34,10 +34,9 @@ namespace SmartClient.Tests
             HostPlatform.CloseApplication();
         }
 
-        private string send(string command)
+        private void send(string command)
         {
             shown = screen.Send(command);
-            return shown;
         }
 
         private void showKiln(string block, string kiln)

@@ -311,12 +311,8 @@ namespace SmartClient.BusinessLogic
         /// <returns>The number, or null when the text is blank or no finite number.</returns>
         public static double? GetNumericValueFromText(string text, int decimalPlaces)
         {
-            if (string.IsNullOrWhiteSpace(text))
-                return null;
-
-            var trimmed = text.Trim();
-            if (!double.TryParse(trimmed, NumberStyles.Float, CultureInfo.CurrentCulture, out var value) &&
-                !double.TryParse(trimmed, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out var value) &&
+                !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 return null;
 
             if (double.IsNaN(value) || double.IsInfinity(value))
@@ -336,28 +332,17 @@ namespace SmartClient.BusinessLogic
                 case null:
                     return "null";
                 case string s:
-                    return getStringLiteral(s);
+                    // A JSON string is a valid C# string literal.
+                    return JsonConvert.ToString(s);
                 case bool b:
                     return b ? "true" : "false";
                 case double d:
                     return d.ToString("R", CultureInfo.InvariantCulture);
-                case float f:
-                    return f.ToString("R", CultureInfo.InvariantCulture) + "f";
-                case decimal m:
-                    return m.ToString(CultureInfo.InvariantCulture) + "m";
                 case DateTime dt:
                     return string.Format(CultureInfo.InvariantCulture, "new DateTime({0}, {1}, {2}, {3}, {4}, {5}, {6}, DateTimeKind.{7})",
                                          dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, dt.Millisecond, dt.Kind);
-                case Guid g:
-                    return "new Guid(\"" + g.ToString("D") + "\")";
-                case Enum e:
-                    return Enum.IsDefined(e.GetType(), e)
-                               ? e.GetType().Name + "." + e
-                               : "(" + e.GetType().Name + ")" + Convert.ToInt64(e, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                 case int _:
-                case long _:
-                case short _:
-                case byte _:
+                case ushort _:
                     return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
                 default:
                     throw new NotSupportedException("No source code for values of type " + value.GetType().Name + ".");
@@ -650,29 +635,6 @@ namespace SmartClient.BusinessLogic
                 }
             }
             return message;
-        }
-
-        private static string getStringLiteral(string text)
-        {
-            var literal = new StringBuilder("\"");
-            foreach (var c in text)
-            {
-                switch (c)
-                {
-                    case '"': literal.Append("\\\""); break;
-                    case '\\': literal.Append("\\\\"); break;
-                    case '\r': literal.Append("\\r"); break;
-                    case '\n': literal.Append("\\n"); break;
-                    case '\t': literal.Append("\\t"); break;
-                    default:
-                        if (char.IsControl(c))
-                            literal.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-                        else
-                            literal.Append(c);
-                        break;
-                }
-            }
-            return literal.Append('"').ToString();
         }
 
         private static string getUrl(string route, string server)

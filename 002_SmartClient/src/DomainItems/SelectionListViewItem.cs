@@ -76,7 +76,6 @@ namespace SmartClient.DomainItems
         public void InvertSelection()
         {
             selected = !selected;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Selected)));
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectionImage)));
         }
 

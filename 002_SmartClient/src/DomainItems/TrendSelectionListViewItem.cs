@@ -17,7 +17,7 @@ namespace SmartClient.DomainItems
         #region Public Constructors
 
         public TrendSelectionListViewItem(bool selected, int trendId, string name, Color trendColor, Color backgroundColor)
-            : base(selected, new FormattedString { Spans = { new Span { Text = name } } })
+            : base(selected, name)
         {
             TrendId = trendId;
             NameLabelStyle = ScreenHelper.GetLabelStyle(trendColor, backgroundColor);

@@ -46,21 +46,16 @@ namespace SmartClient.BusinessLogic.Manager
             var demoData = JsonConvert.DeserializeAnonymousType(json, new
             {
                 TrendValues = new List<TrendValueWithDateTime>(),
-                TrendAttributesByLangId = new Dictionary<string, List<TrendAttribute>>()
+                TrendAttributesByLangId = new ConcurrentDictionary<string, IList<TrendAttribute>>()
             });
 
             trendValuesByKilnId = new ConcurrentDictionary<Guid, IList<TrendValueWithDateTime>>();
-            IList<TrendValueWithDateTime> currentTrendData = demoData.TrendValues;
             foreach (Kiln kiln in ManagerFactory.Instance.KilnManager.GetKilns())
             {
-                trendValuesByKilnId.TryAdd(kiln.Id, currentTrendData);
+                trendValuesByKilnId.TryAdd(kiln.Id, demoData.TrendValues);
             }
 
-            trendAttributesByLangId = new ConcurrentDictionary<string, IList<TrendAttribute>>();
-            foreach (var attributes in demoData.TrendAttributesByLangId)
-            {
-                trendAttributesByLangId.TryAdd(attributes.Key, attributes.Value);
-            }
+            trendAttributesByLangId = demoData.TrendAttributesByLangId;
         }
     }
 }
