@@ -130,6 +130,18 @@ namespace SmartClient.Tests
         }
 
         [Fact]
+        public void J06_TheBlockAlarmsNameTheirKilns()
+        {
+            showKiln("Block 1", "TK 03 - 606");
+            send("back");
+
+            send("tap Show block alarms");
+
+            Assert.Contains("== Block alarms (Demo) ==", shown);
+            Assert.Contains("TK 03 - 606: Demoalarm TK 03 - 606", shown);
+        }
+
+        [Fact]
         public void J07_InterruptingADryingShowsTheStoppedState()
         {
             showKiln("Block 2", "TK 13 - Kanal");
@@ -174,6 +186,8 @@ namespace SmartClient.Tests
         {
             showKiln("Block 2", "TK 07 - VLSM");
             send("tap Nominal FMC");
+            // The demo's "16,5", read whatever the phone's culture (here en-US).
+            Assert.Contains("[entry: 16.5]", shown);
 
             send("type Nominal 14.5");
 
@@ -377,19 +391,25 @@ namespace SmartClient.Tests
         }
 
         [Fact]
-        public void J17_TheOptionsKeepTheChosenRefreshInterval()
+        public void J17_TheOptionsKeepTheChosenRefreshIntervalThroughARefresh()
         {
-            showOptions();
-            send("tap Refresh interval");
-            send("15");
-            send("tap OK");
+            // A refresh each second: the page must not load the stored options over the choice.
+            SettingsManager.Instance.RefreshIntervall = 1;
+            try
+            {
+                showOptions();
+                send("tap Refresh interval");
+                send("15");
+                send("wait 2");
+                Assert.Contains("Refresh interval [s] | 15", shown);
+                send("tap OK");
 
-            showOptions();
-            Assert.Contains("Refresh interval [s] | 15", shown);
-            Assert.Equal(15, SettingsManager.Instance.RefreshIntervall);
-            send("tap Refresh interval");
-            send("10");
-            send("tap OK");
+                Assert.Equal(15, SettingsManager.Instance.RefreshIntervall);
+            }
+            finally
+            {
+                SettingsManager.Instance.RefreshIntervall = 10;
+            }
         }
 
         [Fact]

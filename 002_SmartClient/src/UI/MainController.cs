@@ -212,9 +212,9 @@ namespace SmartClient.UI
         {
             try
             {
-                // double.Parse uses the current culture. Text that does not parse throws and is
-                // reported as a failure to show the page.
-                var currentValue = double.Parse(currentValueText);
+                // The value is read with either decimal separator, whatever the phone's culture. Text
+                // that does not parse throws and is reported as a failure to show the page.
+                var currentValue = double.Parse(currentValueText.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                 showChangeNomFinalMoisture(context, kiln, currentValue);
             }

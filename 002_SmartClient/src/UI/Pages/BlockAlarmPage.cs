@@ -113,7 +113,7 @@ namespace SmartClient.UI.Pages
 				blockAlarms =
 					BusinessLogic.Manager.ManagerFactory.Instance.KilnAlarmInfoManager
 							.GetBlockAlarms(selectedBlock.Id);
-				itemSource = ScreenHelper.GetAlarmItemSource(blockAlarms, true);
+				itemSource = ScreenHelper.GetAlarmItemSource(blockAlarms, false);
 			}
 			ScreenHelper.RunOnUIThread(() =>
 									   {

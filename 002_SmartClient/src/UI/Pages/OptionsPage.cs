@@ -353,7 +353,7 @@ namespace SmartClient.UI.Pages
 		private void tryShowOptions()
 		{
 			// If loading fails, the retry action runs the same refresh again.
-			ScreenHelper.TryRefreshWithProgress(this, this.showOptions, GetLangText(LanguageItems.Global.RefreshFailed), () => this.ExecuteCyclicRefreshActivity(true));
+			ScreenHelper.TryRefreshWithProgress(this, this.showOptions, GetLangText(LanguageItems.Global.RefreshFailed), () => this.ExecuteCyclicRefreshActivity(true), true);
 		}
 
 		#endregion methods
