@@ -449,37 +449,37 @@ namespace SmartClient.BusinessLogic
             switch (status)
             {
                 case clsEnumsDryingStatusMainNetPC.None:
-                    return "No status";
+                    return GetLangText(LanguageItems.Global.KilnStates.NoStatus);
                 case clsEnumsDryingStatusMainNetPC.StartedNew:
-                    return "Started (new)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StartedNew);
                 case clsEnumsDryingStatusMainNetPC.StartedContinue:
-                    return "Started (continued)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StartedContinue);
                 case clsEnumsDryingStatusMainNetPC.Waiting:
-                    return "Waiting";
+                    return GetLangText(LanguageItems.Global.KilnStates.Waiting);
                 case clsEnumsDryingStatusMainNetPC.DeAcidification:
-                    return "Deacidification";
+                    return GetLangText(LanguageItems.Global.KilnStates.DeAcidification);
                 case clsEnumsDryingStatusMainNetPC.Steaming:
-                    return "Steaming";
+                    return GetLangText(LanguageItems.Global.KilnStates.Steaming);
                 case clsEnumsDryingStatusMainNetPC.StoppedBreak:
-                    return "Stopped (break)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StoppedBreak);
                 case clsEnumsDryingStatusMainNetPC.StoppedSoftware:
-                    return "Stopped (software)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StoppedSoftware);
                 case clsEnumsDryingStatusMainNetPC.StoppedDigInput:
-                    return "Stopped (digital input)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StoppedDigInput);
                 case clsEnumsDryingStatusMainNetPC.StoppedWithFailure:
-                    return "Stopped (failure)";
+                    return GetLangText(LanguageItems.Global.KilnStates.StoppedWithFailure);
                 case clsEnumsDryingStatusMainNetPC.StoppedFinish:
-                    return "Finished";
+                    return GetLangText(LanguageItems.Global.KilnStates.StoppedFinish);
                 case clsEnumsDryingStatusMainNetPC.FunctionTest:
                     return GetLangText(LanguageItems.KilnStatusScreen.Functiontest);
                 case clsEnumsDryingStatusMainNetPC.LogisticKilnDoingEmpty:
-                    return "Being unloaded";
+                    return GetLangText(LanguageItems.Global.KilnStates.LogisticKilnDoingEmpty);
                 case clsEnumsDryingStatusMainNetPC.LogisticKilnEmpty:
-                    return "Unloaded";
+                    return GetLangText(LanguageItems.Global.KilnStates.LogisticKilnEmpty);
                 case clsEnumsDryingStatusMainNetPC.LogisticKilnDoingFill:
-                    return "Being loaded";
+                    return GetLangText(LanguageItems.Global.KilnStates.LogisticKilnDoingFill);
                 case clsEnumsDryingStatusMainNetPC.LogisticKilnFill:
-                    return "Loaded";
+                    return GetLangText(LanguageItems.Global.KilnStates.LogisticKilnFill);
                 default:
                     return status.ToString();
             }
@@ -493,27 +493,27 @@ namespace SmartClient.BusinessLogic
             switch (stateChange)
             {
                 case KilnStateChangeRequest.StartNew:
-                    return "Start new drying";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.StartNew);
                 case KilnStateChangeRequest.StartContinue:
-                    return "Continue drying";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.StartContinue);
                 case KilnStateChangeRequest.StartContinueAt:
                     return GetLangText(LanguageItems.Global.NextKilnStates.ContinueAtPhase).Replace("&", "");
                 case KilnStateChangeRequest.StopBreak:
-                    return "Interrupt drying";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.StopBreak);
                 case KilnStateChangeRequest.StopFinish:
-                    return "Finish drying";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.StopFinish);
                 case KilnStateChangeRequest.FunctionTestStart:
-                    return "Start function test";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.FunctionTestStart);
                 case KilnStateChangeRequest.FunctionTestStop:
-                    return "Stop function test";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.FunctionTestStop);
                 case KilnStateChangeRequest.LogisticKilnDoingEmpty:
-                    return "Start unloading";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.LogisticKilnDoingEmpty);
                 case KilnStateChangeRequest.LogisticKilnEmpty:
-                    return "Kiln unloaded";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.LogisticKilnEmpty);
                 case KilnStateChangeRequest.LogisticKilnDoingFill:
-                    return "Start loading";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.LogisticKilnDoingFill);
                 case KilnStateChangeRequest.LogisticKilnFill:
-                    return "Kiln loaded";
+                    return GetLangText(LanguageItems.Global.NextKilnStates.LogisticKilnFill);
                 default:
                     return stateChange.ToString();
             }

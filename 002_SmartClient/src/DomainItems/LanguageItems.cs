@@ -161,6 +161,38 @@ namespace SmartClient.DomainItems
             public static class NextKilnStates
             {
                 public static readonly LanguageItem ContinueAtPhase = new LanguageItem(new Guid("2826a164-740b-4f08-acb0-4a86cae2d453"), "Continue at phase");
+                public static readonly LanguageItem FunctionTestStart = new LanguageItem(new Guid("7c8cecfb-c6cb-4ac7-b936-bd9352c911ca"), "Start function test");
+                public static readonly LanguageItem FunctionTestStop = new LanguageItem(new Guid("a89a802d-68ec-4916-bc98-f9d7aa5a2fb6"), "Stop function test");
+                public static readonly LanguageItem LogisticKilnDoingEmpty = new LanguageItem(new Guid("ea4e89fb-9fc8-4022-90a2-e4fd299a8046"), "Start unloading");
+                public static readonly LanguageItem LogisticKilnDoingFill = new LanguageItem(new Guid("1cc60025-eaf9-425a-9be1-46b1d47fc19a"), "Start loading");
+                public static readonly LanguageItem LogisticKilnEmpty = new LanguageItem(new Guid("3bf67adc-9f7f-41a1-b3c3-52ab1ef59d51"), "Kiln unloaded");
+                public static readonly LanguageItem LogisticKilnFill = new LanguageItem(new Guid("15bac5f3-9a0d-46e2-9342-1869d2efaf30"), "Kiln loaded");
+                public static readonly LanguageItem StartContinue = new LanguageItem(new Guid("71e54052-f5d5-46a2-9c05-c68fa8f92567"), "Continue drying");
+                public static readonly LanguageItem StartNew = new LanguageItem(new Guid("69e30712-c05c-4a5d-b9f7-cb67c79dac30"), "Start new drying");
+                public static readonly LanguageItem StopBreak = new LanguageItem(new Guid("77711c99-8cd0-4b6f-971f-4aaf4c30fb83"), "Interrupt drying");
+                public static readonly LanguageItem StopFinish = new LanguageItem(new Guid("7f498f6a-467c-4488-9f47-210fe76a5186"), "Finish drying");
+            }
+
+            /// <summary>
+            /// Texts of the kiln states.
+            /// </summary>
+            public static class KilnStates
+            {
+                public static readonly LanguageItem DeAcidification = new LanguageItem(new Guid("97710da4-7cd4-403b-9a27-516cdff7012a"), "Deacidification");
+                public static readonly LanguageItem LogisticKilnDoingEmpty = new LanguageItem(new Guid("60c11aff-5ef1-4575-b733-9440da0c931d"), "Being unloaded");
+                public static readonly LanguageItem LogisticKilnDoingFill = new LanguageItem(new Guid("9896d145-11d3-41de-84db-92cc167b9e8e"), "Being loaded");
+                public static readonly LanguageItem LogisticKilnEmpty = new LanguageItem(new Guid("5f27292d-830b-4d7c-985d-6fc46a825850"), "Unloaded");
+                public static readonly LanguageItem LogisticKilnFill = new LanguageItem(new Guid("a263b728-57f1-44d7-8547-48b6fedce15b"), "Loaded");
+                public static readonly LanguageItem NoStatus = new LanguageItem(new Guid("1b2af68b-41a3-44ae-98ba-fa29b0e4205a"), "No status");
+                public static readonly LanguageItem StartedContinue = new LanguageItem(new Guid("423d9eb4-1ea5-4056-ada5-7c0137dd2262"), "Started (continued)");
+                public static readonly LanguageItem StartedNew = new LanguageItem(new Guid("700013cf-8bb6-461c-81eb-62c9ad8930d9"), "Started (new)");
+                public static readonly LanguageItem Steaming = new LanguageItem(new Guid("4f733f1a-f779-4d89-aba9-2299f2e70a84"), "Steaming");
+                public static readonly LanguageItem StoppedBreak = new LanguageItem(new Guid("5173e73d-b132-486e-a300-3996fde05d11"), "Stopped (break)");
+                public static readonly LanguageItem StoppedDigInput = new LanguageItem(new Guid("a5e4e7c0-dad8-4061-9a11-8ac04c7c4c44"), "Stopped (digital input)");
+                public static readonly LanguageItem StoppedFinish = new LanguageItem(new Guid("93f9bdb2-0c88-43bb-b98d-c7de4506a24e"), "Finished");
+                public static readonly LanguageItem StoppedSoftware = new LanguageItem(new Guid("3a42c2fa-ab0b-42ce-bd16-87272ae36a2f"), "Stopped (software)");
+                public static readonly LanguageItem StoppedWithFailure = new LanguageItem(new Guid("45c926c2-3f40-4bb4-a324-c9486095b6e4"), "Stopped (failure)");
+                public static readonly LanguageItem Waiting = new LanguageItem(new Guid("bb949772-a6bb-479e-88d4-7510191ad213"), "Waiting");
             }
         }
 
