@@ -6,7 +6,7 @@ CREATE TABLE SystemAlarms (Id TEXT NOT NULL PRIMARY KEY, ProjectId TEXT, Alarms 
 CREATE TABLE UpdateFiles (Id TEXT NOT NULL PRIMARY KEY, FileName TEXT, UploadTimeStamp DATETIME, Uploader TEXT, Comment TEXT, Version TEXT COLLATE NOCASE, UpdateFileContent BLOB);
 CREATE TABLE InofficialUpdateFiles (Id TEXT NOT NULL PRIMARY KEY, FileName TEXT, UploadTimeStamp DATETIME, Uploader TEXT, Comment TEXT, Version TEXT COLLATE NOCASE, UpdateFileContent BLOB);
 CREATE TABLE Projects (Id TEXT NOT NULL PRIMARY KEY, Project_Number INTEGER NOT NULL UNIQUE);
-CREATE TABLE ProjectsInofficialUpdateFiles (Id TEXT NOT NULL PRIMARY KEY, InofficialUpdateFileId TEXT, ProjectId TEXT);
+CREATE TABLE ProjectsInofficialUpdateFiles (Id TEXT NOT NULL PRIMARY KEY, InofficialUpdateFileId TEXT NOT NULL, ProjectId TEXT NOT NULL);
 CREATE TABLE ButlerFiles (Id TEXT NOT NULL PRIMARY KEY, FileName TEXT);
 CREATE TABLE InofficialButlerFiles (Id TEXT NOT NULL PRIMARY KEY, FileName TEXT);
 CREATE TABLE ProjectsInofficialButlerFiles (Id TEXT NOT NULL PRIMARY KEY, ProjectId TEXT, InofficialButlerFileId TEXT);

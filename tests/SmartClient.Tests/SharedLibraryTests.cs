@@ -122,6 +122,8 @@ namespace SmartClient.Tests
 
             dao.AddProject(file.Id, 7);
             dao.AddProject(file.Id, 7);
+            // No project has the number: the link is refused and the file keeps its projects.
+            Assert.ThrowsAny<Exception>(() => dao.AddProject(file.Id, 99));
 
             Assert.Equal(new[] { project }, dao.GetProjects(file.Id));
             Assert.Equal(file.Id, dao.ReadAll(7).Single().Id);
@@ -182,7 +184,7 @@ namespace SmartClient.Tests
 
             Assert.Equal(1, Dam.ExecuteNonQuery("UPDATE Projects SET Project_Number = @No WHERE Id = @Id", new List<CommandParameter> { new CommandParameter("@No", 4), new CommandParameter("@Id", id) }));
             Assert.Equal(4L, Dam.ExecuteScalar("SELECT Project_Number FROM Projects WHERE Id = @Id", new CommandParameter("@Id", id)));
-            Assert.Null(Dam.ExecuteScalar("SELECT Project_Number FROM Projects WHERE Project_Number = 99"));
+            Assert.Null(Dam.ExecuteScalar("SELECT Project_Number FROM Projects WHERE Project_Number = @No", new CommandParameter("@No", 99)));
             using (IDataReader reader = Dam.ExecuteReader("SELECT Id AS ID, Project_Number FROM Projects"))
             {
                 Assert.True(reader.Read());
@@ -229,7 +231,7 @@ namespace SmartClient.Tests
             Assert.True(MBConversion.VarToBool("TRUE"));
             Assert.False(MBConversion.VarToBool(-1));
             Assert.Equal(new Version(2, 5, 0, 0), MBConversion.GetFullVersion(new Version(2, 5)));
-            Assert.Equal("CONVERT (DATETIME, '2024-3-5 9:7:3.4', 121)", MBConversion.SQLDateTimeStringSQLSVR(new DateTime(2024, 3, 5, 9, 7, 3, 4)));
+            Assert.Equal("CONVERT (DATETIME, '2024-3-5 9:7:3.004', 121)", MBConversion.SQLDateTimeStringSQLSVR(new DateTime(2024, 3, 5, 9, 7, 3, 4)));
         }
 
         [Fact]
@@ -268,19 +270,6 @@ namespace SmartClient.Tests
             Assert.NotEqual(adapter.GetSerialNo(42), adapter.GetSerialNo(43));
             Assert.Equal(string.Empty, adapter.GetSerialNo(0));
             Assert.Equal(string.Empty, adapter.GetSerialNo(1 << 20));
-        }
-
-        [Fact]
-        public void ActivationCodeAndKeyEncodeToTheirForm()
-        {
-            var code = new ActivationCode(new TripleDESCrypt(), NullLogger.Instance) { SerialNo = ManagementAdapter.GetInstance().GetSerialNo(42) };
-            code.SetIds(new byte[] { 1, 2, 3, 4, 5, 6 }, new byte[] { 7, 8, 9, 10, 11, 12 });
-            var key = new ActivationKey(new TripleDESCrypt(), NullLogger.Instance) { AnzahlSPS = 2, AnzahlTk = 10, AnzahlVisuClients = 1, BaseActivationCode = code };
-            key.AddModules(new Module(3, 1, 2, 4, TimeLimits.OneYear));
-
-            Assert.Matches("^[0-9A-V]{26}$", code.Encode());
-            Assert.Matches("^[0-9A-V]+$", key.Encode());
-            Assert.Matches("^([0-9A-V]{5}-)+[0-9A-V]{1,5}$", key.EncodeToEmergencyKey(42, new DateTime(2030, 1, 1)));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace SYSAVIA.Shared.Basic.DataAccess
 
             // Re-adding an existing project link only runs SELECT 1, so repeated calls leave one
             // row per update and project. If no project has the number, the subquery yields NULL
-            // for ProjectId.
+            // for ProjectId, which the table refuses.
             var statement = "IF EXISTS (SELECT 1 FROM Projects, ProjectsInofficialUpdateFiles WHERE ProjectsInofficialUpdateFiles.InofficialUpdateFileId=@InofficialUpdateFileId AND Projects.Id = ProjectsInofficialUpdateFiles.ProjectId AND Project_Number=@ProjectNo) " + Environment.NewLine +
                             "  SELECT 1 " + Environment.NewLine +
                             "ELSE " + Environment.NewLine +

@@ -363,9 +363,10 @@ namespace SYSAVIA.Shared.Core.BusinessLogic
         /// <returns>Den SQL-Script-Teil.</returns>
         public static string SQLDateTimeStringSQLSVR(DateTime datetimeValue)
         {
-            // Fields are not zero-padded. For example, 5 March 2024 09:07:03.004 becomes "2024-3-5
-            // 9:7:3.4". The value is inlined into SQL text, not passed as a parameter.
-            return $"CONVERT (DATETIME, '{datetimeValue.Year}-{datetimeValue.Month}-{datetimeValue.Day} {datetimeValue.Hour}:{datetimeValue.Minute}:{datetimeValue.Second}.{datetimeValue.Millisecond}', 121)";
+            // Only the milliseconds are zero-padded, to three digits, as style 121 reads them. For example,
+            // 5 March 2024 09:07:03.004 becomes "2024-3-5 9:7:3.004". The value is inlined into SQL text,
+            // not passed as a parameter.
+            return $"CONVERT (DATETIME, '{datetimeValue.Year}-{datetimeValue.Month}-{datetimeValue.Day} {datetimeValue.Hour}:{datetimeValue.Minute}:{datetimeValue.Second}.{datetimeValue.Millisecond:000}', 121)";
         }
 
         /// <summary>
