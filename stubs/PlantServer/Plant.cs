@@ -87,7 +87,7 @@ namespace PlantServer
 		public DateTime StartedAt;
 		public Drying Drying;
 		public double TempNom, TempAct1, TempAct2, EmcNom, EmcAct1, EmcAct2, FlowTemperature, NominalFinalMoisture;
-		public int EntrySide, Heating, Fan, FanDirection, Flap, Hum1, HumA;
+		public int EntrySide, Heating, Fan, FanDirection, Flap, Hum1, Hum2, HumA;
 		public bool AlarmLamp, StartLamp, SpecificAlarm, SteamBasin, HeatPump;
 		public double ElectricPower;
 		public int ThermicPower;
@@ -312,7 +312,7 @@ namespace PlantServer
 					break;
 				case StateChange.FunctionTestStart:
 					kiln.State = KilnState.FunctionTest;
-					kiln.Heating = kiln.Fan = kiln.Flap = kiln.Hum1 = kiln.HumA = 0;
+					kiln.Heating = kiln.Fan = kiln.Flap = kiln.Hum1 = kiln.Hum2 = kiln.HumA = 0;
 					kiln.AlarmLamp = kiln.StartLamp = kiln.SpecificAlarm = kiln.SteamBasin = kiln.HeatPump = false;
 					break;
 				case StateChange.FunctionTestStop:

@@ -51,7 +51,7 @@ namespace PlantServer
 		readonly Dictionary<string, (bool Open, Func<Call, object> Handle)> routes = new Dictionary<string, (bool, Func<Call, object>)>();
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 		readonly byte[] certificate;
-		readonly string clientSerial;
+		readonly string clientSerial, certSerial;
 		HttpListener listener;
 		Thread thread;
 
@@ -88,7 +88,9 @@ namespace PlantServer
 				stream.CopyTo(memory);
 				certificate = memory.ToArray();
 			}
-			clientSerial = new X509Certificate2(certificate, "SmartClient").Subject.Split(',').Select(p => p.Trim()).First(p => p.StartsWith("OU=")).Substring(3);
+			var client = new X509Certificate2(certificate, "SmartClient");
+			clientSerial = client.Subject.Split(',').Select(p => p.Trim()).First(p => p.StartsWith("OU=")).Substring(3);
+			certSerial = client.SerialNumber;
 			addRoutes();
 		}
 
@@ -248,13 +250,14 @@ namespace PlantServer
 			route("PUT", "getToken", c =>
 			{
 				var info = c.Json;
-				if (Version != null && (string)info["S"] != clientSerial)
+				if (Version != null && ((string)info["S"] != clientSerial || !string.Equals((string)info["C"], certSerial, StringComparison.OrdinalIgnoreCase)))
 					throw new HttpError(403, "Unknown client certificate.");
 				var session = open((string)info["U"], (string)info["P"], (string)info["D"], (string)info["L"]);
 				session.DeviceToken = (string)info["T"];
 				return session.Id;
 			}, true);
-			route("GET", "getToken", c => open(c.Args.ElementAtOrDefault(0), c.Args.ElementAtOrDefault(1), null, null).Id, true);
+			// The old servers' login; a new server answers only the PUT with the certificate's data.
+			route("GET", "getToken", c => Version != null ? throw new HttpError(404, "No route 'GET getToken'.") : open(c.Args.ElementAtOrDefault(0), c.Args.ElementAtOrDefault(1), null, null).Id, true);
 			route("DELETE", "returnToken", c =>
 			{
 				sessions.Remove(c.Args[0]);
@@ -345,11 +348,12 @@ namespace PlantServer
 				k.Fan = percent("FanValue") ?? k.Fan;
 				k.Flap = percent("DehumValue") ?? k.Flap;
 				k.Hum1 = percent("Hum1Value") ?? k.Hum1;
+				k.Hum2 = percent("Hum2Value") ?? k.Hum2;
 				k.HumA = percent("HumAValue") ?? k.HumA;
 				k.FanDirection = percent("FanAirDirection") + 1 ?? k.FanDirection;
 				return null;
 			});
-			route("GET", "kilnSpecifications", c => Plant.Kilns.Where(k => k.HasGateLift).Select(k => new { HasGateLift = true, KilnId = k.Id }).ToList());
+			route("GET", "kilnSpecifications", c => Plant.Kilns.Select(k => new { k.HasGateLift, KilnId = k.Id }).ToList());
 			route("PUT", "liftGate", c =>
 			{
 				var k = kiln(c.Args[1]);
@@ -468,7 +472,7 @@ namespace PlantServer
 					TempAct2ZoneText = l == 0 ? "Ist-2" : "Act-2", EmcNomZone = k.EmcNom, EmcAct1Zone = k.EmcAct1, EmcAct2Zone = k.EmcAct2, EntrySide = k.EntrySide
 				},
 				VntInfo = new { Vnt1Caption = "VNT(1)", Vnt1Act = k.Fan, Vnt1Nom = k.Fan, VntDir = k.FanDirection },
-				HumInfo = new { Hum1Act = k.Hum1, HumAAct = k.HumA, SumHours = ft ? 0 : Math.Round(elapsed * 0.05, 2), SumPercent = (int)Math.Round(k.Hum1 * 0.8 + k.HumA * 0.2), SteamWaterCons = Math.Round(elapsed * 0.05 * 120, 1) },
+				HumInfo = new { Hum1Act = k.Hum1, Hum2Act = k.Hum2, HumAAct = k.HumA, SumHours = ft ? 0 : Math.Round(elapsed * 0.05, 2), SumPercent = (int)Math.Round(k.Hum1 * 0.8 + k.HumA * 0.2), SteamWaterCons = Math.Round(elapsed * 0.05 * 120, 1) },
 				HeatingInfo = new { Heating1 = k.Heating, FlowTemperature1 = k.FlowTemperature, Suffix1 = "" },
 				DehumInfo = new { Flap1Act = (double)k.Flap }
 			};
@@ -505,7 +509,7 @@ namespace PlantServer
 			return new
 			{
 				k.AlarmLamp, k.StartLamp, k.SpecificAlarm, k.SteamBasin, k.HeatPump, HeatPumpValue = k.Heating, FanValue = k.Fan, FanAirDirection = k.FanDirection - 1,
-				DehumValue = k.Flap, Hum1Value = k.Hum1, Hum2Value = 0, HumAValue = k.HumA, CanUseAndStopFunctionTest = inTest,
+				DehumValue = k.Flap, Hum1Value = k.Hum1, Hum2Value = k.Hum2, HumAValue = k.HumA, CanUseAndStopFunctionTest = inTest,
 				CanStopFunctionTestErrorText = inTest ? null : l == 0 ? $"Kammer '{k.Name}' ist nicht im Funktionstest." : $"Kiln '{k.Name}' is not in function test."
 			};
 		}

@@ -390,8 +390,7 @@ namespace SmartClient.Host
                     {
                         var groupIndex = g;
                         var index = i;
-                        var cell = group[i];
-                        lines.AddRange(renderCell(cell, () => listView.NotifyRowTapped(groupIndex, index, cell)));
+                        lines.AddRange(renderCell(group[i], () => tapRow(listView, groupIndex, index)));
                     }
                 }
             }
@@ -400,8 +399,7 @@ namespace SmartClient.Host
                 for (var i = 0; i < items.Count; i++)
                 {
                     var index = i;
-                    var cell = items[i];
-                    lines.AddRange(renderCell(cell, () => listView.NotifyRowTapped(index, cell)));
+                    lines.AddRange(renderCell(items[i], () => tapRow(listView, 0, index)));
                 }
             }
 
@@ -410,6 +408,22 @@ namespace SmartClient.Host
                 lines.AddRange(renderElement(listView.FooterElement));
             }
             return lines;
+        }
+
+        /// <summary>
+        /// Taps the row at the place it was printed, looked up in the list as it is now: a refresh
+        /// (the cyclic one, an alarm poll) may have replaced the rows since the print.
+        /// </summary>
+        private static void tapRow(ListView listView, int groupIndex, int index)
+        {
+            var items = (ITemplatedItemsList<Cell>)listView.TemplatedItems;
+            var rows = !listView.IsGroupingEnabled ? items : groupIndex < items.Count ? items.GetGroup(groupIndex) : null;
+            if (rows == null || index >= rows.Count)
+            {
+                HostOutput.Write("That row is no longer in the list.");
+                return;
+            }
+            listView.NotifyRowTapped(groupIndex, index, rows[index]);
         }
 
         private List<string> renderTableView(TableView tableView)
