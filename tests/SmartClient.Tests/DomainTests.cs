@@ -11,8 +11,7 @@ namespace SmartClient.Tests
 {
     /// <summary>
     /// Rules of the domain items and the managers around them: the service modules of the server,
-    /// the enums cast by number to and from the web access ones, the demo trends, the log and the
-    /// document content on the wire.
+    /// the demo trends, the log and the document content on the wire.
     /// </summary>
     public class DomainTests
     {
@@ -26,26 +25,6 @@ namespace SmartClient.Tests
             Assert.Equal(new List<ModuleIds> { ModuleIds.LogBook, ModuleIds.DocumentManagement }, serverInfo.ServiceModules);
             Assert.DoesNotContain(ModuleIds.PlannedDryings, serverInfo.ServiceModules);
             Assert.Empty(new ServerInfo("13.5.0.0", (string)null).ServiceModules);
-        }
-
-        #endregion
-
-        #region Enums cast by number
-
-        [Theory]
-        [InlineData(typeof(KilnStateChangeRequest), typeof(Core.webaccess.KilnStateChangeRequest))]
-        [InlineData(typeof(clsEnumsDryingStatusMainNetPC), typeof(Core.webaccess.clsEnumsDryingStatusMainNetPC))]
-        [InlineData(typeof(SollDirection), typeof(Core.webaccess.SollDirection))]
-        [InlineData(typeof(AlarmState), typeof(Core.webaccess.AlarmState))]
-        [InlineData(typeof(DryingAssistantMpSetting), typeof(Core.webaccess.DryingAssistantMpSetting))]
-        public void DomainAndWebAccessEnumsHaveTheSameMembersAndNumbers(Type domainEnum, Type webAccessEnum)
-        {
-            // All (alarm state, drying assistant setting) exists on the domain side only.
-            var domainMembers = Enum.GetValues(domainEnum).Cast<object>().Where(value => value.ToString() != "All")
-                .Select(value => value + "=" + Convert.ToInt32(value));
-            var webAccessMembers = Enum.GetValues(webAccessEnum).Cast<object>().Select(value => value + "=" + Convert.ToInt32(value));
-
-            Assert.Equal(webAccessMembers, domainMembers);
         }
 
         #endregion

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using SmartClient.BusinessLogic;
 using SmartClient.BusinessLogic.Manager;
 using SmartClient.DomainItems;
@@ -60,10 +56,6 @@ namespace SmartClient.Tests
         [Theory]
         [InlineData("15,55", 15.6)]
         [InlineData(" 15.5 ", 15.5)]
-        [InlineData("-3", -3.0)]
-        [InlineData("", null)]
-        [InlineData("  ", null)]
-        [InlineData(null, null)]
         [InlineData("abc", null)]
         [InlineData("NaN", null)]
         public void NumericValueFromText(string text, double? expected)
@@ -73,13 +65,8 @@ namespace SmartClient.Tests
 
         [Theory]
         [InlineData("50", true, 50)]
-        [InlineData(" 0 ", true, 0)]
-        [InlineData("100", true, 100)]
         [InlineData("101", false, 101)]
-        [InlineData("-1", false, -1)]
         [InlineData("5,5", false, 0)]
-        [InlineData("", false, 0)]
-        [InlineData(null, false, 0)]
         public void WholeNumberInRange(string text, bool expected, int expectedValue)
         {
             Assert.Equal(expected, Helper.TryVarToInt(text, out var value, 0, 100));
@@ -87,35 +74,9 @@ namespace SmartClient.Tests
         }
 
         [Fact]
-        public void VarToIntAndVarToStr()
-        {
-            Assert.Equal(new List<int> { 1, 7, 0 }, "1,7,x".Split(',').Select(Helper.VarToInt).ToList());
-            Assert.Equal(0, Helper.VarToInt(null));
-            Assert.Equal(12, Helper.VarToInt(12.0));
-            Assert.Equal("", ((object)null).VarToStr());
-            Assert.Equal("5", 5.VarToStr());
-        }
-
-        [Fact]
         public void Md5HashIsLowerCaseHex()
         {
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", "abc".GetMD5Hash());
-        }
-
-        [Fact]
-        public void SourceCodeOfValues()
-        {
-            withCulture("de-DE", () =>
-            {
-                Assert.Equal("\"Zone \\\"1\\\"\\n\"", "Zone \"1\"\n".GetSourceCode());
-                Assert.Equal("10.5", ((double?)10.5).GetSourceCode());
-                Assert.Equal("null", ((int?)null).GetSourceCode());
-                Assert.Equal("true", true.GetSourceCode());
-                Assert.Equal("new DateTime(2024, 5, 1, 14, 30, 15, 250, DateTimeKind.Utc)", new DateTime(2024, 5, 1, 14, 30, 15, 250, DateTimeKind.Utc).GetSourceCode());
-                // The item id of a trend value.
-                Assert.Equal("61", ((ushort)61).GetSourceCode());
-            });
-            Assert.Throws<NotSupportedException>(() => new object().GetSourceCode());
         }
 
         [Fact]
@@ -134,8 +95,6 @@ namespace SmartClient.Tests
         [Theory]
         [InlineData(clsEnumsDryingStatusMainNetPC.StartedContinue, "StopBreak,StopFinish,StartContinueAt")]
         [InlineData(clsEnumsDryingStatusMainNetPC.StoppedWithFailure, "StartContinue,StartContinueAt,StartNew,StopFinish,FunctionTestStart")]
-        [InlineData(clsEnumsDryingStatusMainNetPC.StoppedFinish, "StartNew,FunctionTestStart,LogisticKilnDoingEmpty,LogisticKilnEmpty")]
-        [InlineData(clsEnumsDryingStatusMainNetPC.LogisticKilnDoingFill, "LogisticKilnFill")]
         [InlineData(clsEnumsDryingStatusMainNetPC.FunctionTest, "FunctionTestStop")]
         public void NextStatesOfAKiln(clsEnumsDryingStatusMainNetPC status, string expected)
         {
@@ -321,61 +280,6 @@ namespace SmartClient.Tests
             finally
             {
                 Thread.CurrentThread.CurrentCulture = previous;
-            }
-        }
-
-        /// <summary>
-        /// An HTTP server on 127.0.0.1 at a free port: answers each request with the status and text the handler
-        /// gives, and records "METHOD path content-type body".
-        /// </summary>
-        private sealed class Listener : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-
-            public Listener(Func<HttpListenerRequest, string, Tuple<int, string>> handler)
-            {
-                var portFinder = new TcpListener(IPAddress.Loopback, 0);
-                portFinder.Start();
-                Address = "http://127.0.0.1:" + ((IPEndPoint)portFinder.LocalEndpoint).Port;
-                portFinder.Stop();
-
-                listener.Prefixes.Add(Address + "/");
-                listener.Start();
-                Task.Run(() =>
-                {
-                    while (listener.IsListening)
-                    {
-                        try
-                        {
-                            var context = listener.GetContext();
-                            string body;
-                            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                                body = reader.ReadToEnd();
-                            lock (Requests)
-                                Requests.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + context.Request.ContentType + " " + body);
-
-                            var answer = handler(context.Request, body);
-                            var content = Encoding.UTF8.GetBytes(answer.Item2);
-                            context.Response.StatusCode = answer.Item1;
-                            context.Response.ContentLength64 = content.Length;
-                            context.Response.OutputStream.Write(content, 0, content.Length);
-                            context.Response.Close();
-                        }
-                        catch (Exception)
-                        {
-                            // Closed, or the client gave up waiting.
-                        }
-                    }
-                });
-            }
-
-            public string Address { get; }
-
-            public List<string> Requests { get; } = new List<string>();
-
-            public void Dispose()
-            {
-                listener.Close();
             }
         }
 

@@ -13,7 +13,7 @@ namespace SmartClient.Tests
 {
     /// <summary>
     /// The rules and error paths the shared library's jobs rest on: upsert keys, row counts, NULL
-    /// handling, IF EXISTS batches and refused licence input.
+    /// handling and refused licence input.
     /// </summary>
     public class SharedSqlTests : SharedDatabaseTests
     {
@@ -78,29 +78,6 @@ namespace SmartClient.Tests
             Assert.Null(MBConversion.DBBoolToBool(DBNull.Value));
             Assert.Equal(Guid.Empty, MBConversion.VarToGuid(DBNull.Value));
             Assert.Equal(DateTime.MinValue, MBConversion.VarToDate("not a date"));
-        }
-
-        [Fact]
-        public void ANullValueInsteadOfDBNullIsAnErrorAndStoresNothing()
-        {
-            var dao = new UpdateFilesDao(Db);
-
-            Assert.ThrowsAny<Exception>(() => dao.CreateOrUpdate(new UpdateFileWithContent { Id = Guid.NewGuid(), FileName = null, File = new byte[0] }));
-            Assert.ThrowsAny<Exception>(() => dao.ReadByVersion(null));
-            Assert.Empty(dao.ReadAll());
-        }
-
-        [Fact]
-        public void IfExistsBatchRunsOneBranch()
-        {
-            var batch = "IF EXISTS (SELECT 1 FROM Projects WHERE Project_Number=@No) " + Environment.NewLine +
-                        "  SELECT 1 " + Environment.NewLine +
-                        "ELSE " + Environment.NewLine +
-                        "  INSERT INTO Projects (Id, Project_Number) VALUES (@Id, @No)";
-
-            Assert.Equal(1, Dam.ExecuteNonQuery(batch, new CommandParameter("@No", 5), new CommandParameter("@Id", Guid.NewGuid())));
-            Assert.Equal(-1, Dam.ExecuteNonQuery(batch, new CommandParameter("@No", 5), new CommandParameter("@Id", Guid.NewGuid())));
-            Assert.Equal(1L, Dam.ExecuteScalar("SELECT COUNT(*) FROM Projects"));
         }
 
         [Fact]

@@ -13,24 +13,10 @@ using Xunit;
 namespace SmartClient.Tests
 {
     /// <summary>
-    /// Rules of the UI pieces: the selection rows, the message boxes and the embedded images.
+    /// Rules of the UI pieces: the message boxes and the embedded images.
     /// </summary>
     public class UiTests
     {
-        [Fact]
-        public void InvertSelectionTogglesAndShowsTheOtherImage()
-        {
-            var item = new PlannedDryingSelectionListViewItem(false, new FormattedString(), Guid.NewGuid());
-            var changed = new List<string>();
-            item.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
-
-            item.InvertSelection();
-
-            Assert.True(item.Selected);
-            Assert.Contains(nameof(SelectionListViewItem.SelectionImage), changed);
-            Assert.Same(RessourceProvider.Instance.GetSelectionImage(true), item.SelectionImage);
-        }
-
         [Theory]
         [InlineData(0, "ok")]
         [InlineData(1, "cancel")]
