@@ -175,6 +175,8 @@ namespace SmartClient.Tests
             Assert.Equal(new byte[] { 4, 5 }, cert.Certificate);
             Assert.Single(dao.ReadAll());
             Assert.Null(dao.ReadByDownloadId("other"));
+            // Only the exact id finds the certificate.
+            Assert.Null(dao.ReadByDownloadId("ab'c%"));
         }
 
         [Fact]

@@ -100,20 +100,21 @@ namespace SYSAVIA.Shared.Basic.DataAccess
         /// Returns list of TItem's. If whereClause == null returns all entries of the database table.
         /// </summary>
         /// <param name="whereClause">The where clause.</param>
+        /// <param name="parameters">The values the where clause names, e.g. "@Id".</param>
         /// <returns></returns>
-        protected virtual List<TItem> LoadItems(string whereClause = null)
+        protected virtual List<TItem> LoadItems(string whereClause = null, params CommandParameter[] parameters)
         {
             string commandText = "SELECT * FROM "
                                  + GetTableName();
 
-            // The where clause is appended as raw SQL text with no parameters.
+            // The where clause is appended as raw SQL text; its values go in as parameters.
             if (whereClause != null)
             {
                 commandText = commandText + " WHERE " + whereClause;
             }
 
             var files = new List<TItem>();
-            using (IDataReader reader = new DataAccessManager(ConnectionParameter).ExecuteReader(commandText))
+            using (IDataReader reader = new DataAccessManager(ConnectionParameter).ExecuteReader(commandText, parameters))
             {
                 while (reader.Read())
                 {

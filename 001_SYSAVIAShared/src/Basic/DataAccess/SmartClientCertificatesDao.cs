@@ -19,10 +19,9 @@ namespace SYSAVIA.Shared.Basic.DataAccess
 
         public DomainItems.SmartClientCertificate ReadByDownloadId(string downloadId)
         {
-            // Single quotes are doubled so the value stays one SQL literal. LIKE still treats %
-            // and _ as wildcards, so the first of several matches is returned. A null downloadId
-            // gives LIKE ''.
-            var scClientCert = LoadItems($"DownloadId LIKE '{downloadId?.Replace("'", "''")}'").FirstOrDefault();
+            // The id goes in as a parameter and is compared as it is, so only the certificate
+            // with exactly this download id is found. A null downloadId is compared as ''.
+            var scClientCert = LoadItems("DownloadId = @DownloadId", new CommandParameter("@DownloadId", downloadId ?? string.Empty)).FirstOrDefault();
 
             return scClientCert;
         }

@@ -123,8 +123,16 @@ namespace SYSAVIA.Shared.Core.DataAccess
                 }
 
                 // Disposing the command at the end of the using block leaves the returned reader
-                // and its connection open.
-                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                // and its connection open. If the query fails, no reader closes the connection.
+                try
+                {
+                    return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    conn.Dispose();
+                    throw;
+                }
             }
         }
 

@@ -101,6 +101,11 @@ namespace SYSAVIA.Shared.DocumentManagement.DomainItems
                 return false;
             }
         }
+
+        public override int GetHashCode()
+        {
+            return TargetType.GetHashCode() ^ TargetId.GetHashCode();
+        }
     }
 
 }
