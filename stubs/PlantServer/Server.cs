@@ -170,7 +170,8 @@ namespace PlantServer
 		{
 			var request = context.Request;
 			var response = context.Response;
-			string[] path = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
+			// The raw path is split before its segments are unescaped, so a segment may hold "/" or "#".
+			string[] path = request.RawUrl.Split('?')[0].Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
 			string key = request.HttpMethod + " " + path[0];
 			int status = 200;
 			byte[] reply;

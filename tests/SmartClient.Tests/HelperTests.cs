@@ -232,14 +232,19 @@ namespace SmartClient.Tests
         {
             var wasDemo = ManagerFactory.Instance.IsDemo;
             ManagerFactory.Instance.IsDemo = false;
-            // An old server: no serverInfo, the token comes from getToken/{user}/{password}.
+            // An old server: no serverInfo, the token comes from getToken/{user}/{password}; no customer texts (null).
+            var serverInfo = Tuple.Create(404, "");
             using (var server = new Listener((request, body) =>
                                              {
-                                                 var path = request.Url.AbsolutePath;
-                                                 if (path == "/getToken/tom/secret")
+                                                 var path = Uri.UnescapeDataString(request.RawUrl);
+                                                 if (path == "/serverInfo")
+                                                     return serverInfo;
+                                                 if (path == "/getToken/tom/se#cret")
                                                      return Tuple.Create(200, "\"s1\"");
-                                                 if (path == "/returnToken/s1" || path.StartsWith("/customerLanguageTexts/", StringComparison.Ordinal))
+                                                 if (path == "/returnToken/s1")
                                                      return Tuple.Create(200, "[]");
+                                                 if (path.StartsWith("/customerLanguageTexts/", StringComparison.Ordinal))
+                                                     return Tuple.Create(200, "null");
                                                  return Tuple.Create(404, "");
                                              }))
             {
@@ -247,8 +252,14 @@ namespace SmartClient.Tests
                 {
                     Assert.Throws<Exception>(() => Helper.Login("tom", "wrong", server.Address, "device"));
                     Assert.NotEqual(server.Address, Helper.Server);
+                    // A proxy's page instead of the server info is no sign of an old server: the login fails.
+                    serverInfo = Tuple.Create(200, "<html>Proxy</html>");
+                    var requestsBefore = server.Requests.Count;
+                    Assert.ThrowsAny<Exception>(() => Helper.Login("tom", "se#cret", server.Address, "device"));
+                    Assert.DoesNotContain(server.Requests.Skip(requestsBefore), r => r.StartsWith("GET /getToken/", StringComparison.Ordinal));
+                    serverInfo = Tuple.Create(404, "");
 
-                    Helper.Login("tom", "secret", server.Address, "device");
+                    Helper.Login("tom", "se#cret", server.Address, "device");
 
                     Assert.Equal(server.Address, Helper.Server);
                     Assert.Equal("tom", Helper.UserName);

@@ -65,6 +65,7 @@ namespace SmartClient.Tests
             CertManager.Instance.RemoveClientCertificate();
             SettingsManager.Instance.IsDemo = false;
             SettingsManager.Instance.UseAutoLogin = false;
+            ManagerFactory.Instance.IsLoggedIn = false;
             HostPlatform.LoadApplication(() => new App());
             var screen = new TextScreen();
             try
@@ -77,10 +78,12 @@ namespace SmartClient.Tests
                 var refused = screen.Send("tap OK");
                 Assert.Contains("Alert: Login failed", refused);
                 Assert.Contains("Wrong user name or password.", refused);
+                Assert.False(ManagerFactory.Instance.IsLoggedIn);
 
                 screen.Send("OK");
                 screen.Send("type Password " + password);
                 Assert.Contains("== System alarms ==", screen.Send("tap OK"));
+                Assert.True(ManagerFactory.Instance.IsLoggedIn);
                 var blocks = screen.Send("back");
 
                 Assert.Contains("Block 1", blocks);

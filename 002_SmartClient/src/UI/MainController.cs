@@ -117,6 +117,9 @@ namespace SmartClient.UI
                     () => countUnacknowledgedAlarms = this.loginAndGetUnacknowledgedAlarms(loginName, password, server, certLink),
                     () =>
                     {
+                        // Only a login whose work succeeded counts as logged in.
+                        ManagerFactory.Instance.IsLoggedIn = true;
+                        ManagerFactory.Instance.LoggedInUserName = loginName;
                         // The success callback may run off the UI thread, so page navigation is
                         // marshalled back onto it.
                         ScreenHelper.RunOnUIThread(() =>
@@ -130,12 +133,6 @@ namespace SmartClient.UI
                     },
                     null
                 );
-
-                // These flags are set as soon as ShowProgressDialog returns, which can be before
-                // the login has finished or after it has failed. They do not depend on the login
-                // succeeding.
-                ManagerFactory.Instance.IsLoggedIn = true;
-                ManagerFactory.Instance.LoggedInUserName = loginName;
             }
             catch (Exception ex)
             {

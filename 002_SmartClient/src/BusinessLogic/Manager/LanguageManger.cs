@@ -29,9 +29,9 @@ namespace SmartClient.BusinessLogic.Manager
             {
                 List<webaccess.LanguageText> text = JsonConvert.DeserializeObject<List<webaccess.LanguageText>>(SOAPResult);
 
-                // A JSON null body makes text null here; a blank body instead returns the empty
-                // list.
-                items = text.Select(fromWebAccess).ToList();
+                // A JSON null body, like a blank body, returns the empty list.
+                if (text != null)
+                    items = text.Select(fromWebAccess).ToList();
             }
 
             return items;

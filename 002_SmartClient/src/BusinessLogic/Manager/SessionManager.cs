@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
 using SmartClient.BusinessLogic.Interfaces;
@@ -118,8 +119,9 @@ namespace SmartClient.BusinessLogic.Manager
                 var serverInfo = JsonConvert.DeserializeObject<SmartClient.Core.webaccess.ServerInfo>(postResult);
                 return new ServerInfo(serverInfo.Version, serverInfo.ServiceModules);
             }
-            catch (Exception)
+            catch (WebException ex) when (ex.Status == WebExceptionStatus.ProtocolError)
             {
+                //An older server answers with an error status. No connection, a timeout or an unreadable answer is no sign of an older server and fails the login.
                 return null;
             }
         }
@@ -177,7 +179,7 @@ namespace SmartClient.BusinessLogic.Manager
             }
             else
             {
-                string postResult = Helper.FireRESTWebAccessGET("getToken/" + userName + "/" + password, server, null, true);
+                string postResult = Helper.FireRESTWebAccessGET("getToken/" + Uri.EscapeDataString(Helper.VarToStr(userName)) + "/" + Uri.EscapeDataString(Helper.VarToStr(password)), server, null, true);
 
                 if (string.IsNullOrEmpty(postResult))
                     return null;
