@@ -105,7 +105,8 @@ namespace PlantServer
 		public bool Enabled;
 		public MpSetting EFKSetting = MpSetting.AllMpsWithoutMaxMin, TRFSetting = MpSetting.The2MoistestMps;
 		public double Min = 6, Max = 80;
-		public int[] EFKCustom = new int[0], TRFCustom = new int[0];
+		// Null until custom points are set: the server then sends none.
+		public int[] EFKCustom, TRFCustom;
 	}
 
 	/// <summary>

@@ -87,6 +87,7 @@ settingsByKilnId.Add(new Guid("acb5b551-35a9-4b8f-8850-a82a38972f69"), settings)
             });
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         /// <summary>
@@ -128,9 +129,9 @@ settingsByKilnId.Add(new Guid("acb5b551-35a9-4b8f-8850-a82a38972f69"), settings)
                     for (int i = 0; i < infos.Count; i++)
                     {
                         string usage = String.Empty;
-                        // Only the EFK list is checked for null before this loop, so the TRF list
-                        // must also be non-null by the time it is reached.
-                        if (newSettings.DryingAssistantEFKCustomMPs.Contains(i) && newSettings.DryingAssistantTRFCustomMPs.Contains(i))
+                        // Only the EFK list is checked for null before this loop; a missing TRF
+                        // list selects no point.
+                        if (newSettings.DryingAssistantEFKCustomMPs.Contains(i) && newSettings.DryingAssistantTRFCustomMPs?.Contains(i) == true)
                         {
                             usage = "*";
                             selectedEFKValues.Add(infos[i].Value);
@@ -141,7 +142,7 @@ settingsByKilnId.Add(new Guid("acb5b551-35a9-4b8f-8850-a82a38972f69"), settings)
                             usage = "=";
                             selectedEFKValues.Add(infos[i].Value);
                         }
-                        else if (newSettings.DryingAssistantTRFCustomMPs.Contains(i))
+                        else if (newSettings.DryingAssistantTRFCustomMPs?.Contains(i) == true)
                         {
                             usage = "+";
                             selectedTRFValues.Add(infos[i].Value);
@@ -152,12 +153,13 @@ settingsByKilnId.Add(new Guid("acb5b551-35a9-4b8f-8850-a82a38972f69"), settings)
                     // Example: sorted values 30, 25, 20 with EFK {0, 2} and TRF {1} give a final
                     // humidity control value of 25.0 and a drying guidance value of 25.0. Averages
                     // are rounded to one decimal with midpoint away from zero, so 24.25 becomes
-                    // 24.3, not the banker's 24.2. If either list selects no existing point,
-                    // Average throws on the empty sequence after the new settings have already
-                    // been stored.
+                    // 24.3, not the banker's 24.2. A list that selects no existing point leaves its
+                    // control value as it was.
                     KilnStatusInfo status = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
-                    status.DryingGuidanceValue = Helper.FormatNumber(Math.Round(selectedTRFValues.Average(), 1, MidpointRounding.AwayFromZero), 1);
-                    status.FinalHumidityControlValue = Helper.FormatNumber(Math.Round(selectedEFKValues.Average(), 1, MidpointRounding.AwayFromZero), 1);
+                    if (selectedTRFValues.Any())
+                        status.DryingGuidanceValue = Helper.FormatNumber(Math.Round(selectedTRFValues.Average(), 1, MidpointRounding.AwayFromZero), 1);
+                    if (selectedEFKValues.Any())
+                        status.FinalHumidityControlValue = Helper.FormatNumber(Math.Round(selectedEFKValues.Average(), 1, MidpointRounding.AwayFromZero), 1);
                 }
             }
         }

@@ -92,12 +92,12 @@ namespace SmartClient.BusinessLogic.Manager
             {
                 return new DryingAssistantSettings
                 {
-                    DryingAssistantEFKCustomMPs = new List<int>(info.DryingAssistantEFKCustomMPs),
+                    DryingAssistantEFKCustomMPs = info.DryingAssistantEFKCustomMPs?.ToList(),
                     DryingAssistantEFKSetting = info.DryingAssistantEFKSettingSpecified ? fromWebAccess(info.DryingAssistantEFKSetting) : DryingAssistantMpSetting.All,
                     DryingAssistantEnabled = info.DryingAssistantEnabledSpecified ? info.DryingAssistantEnabled : false,
                     DryingAssistantMax = info.DryingAssistantMaxSpecified ? info.DryingAssistantMax : 99,
                     DryingAssistantMin = info.DryingAssistantMinSpecified ? info.DryingAssistantMin : 1,
-                    DryingAssistantTRFCustomMPs = new List<int>(info.DryingAssistantTRFCustomMPs),
+                    DryingAssistantTRFCustomMPs = info.DryingAssistantTRFCustomMPs?.ToList(),
                     DryingAssistantTRFSetting = fromWebAccess(info.DryingAssistantTRFSetting)
                 };
             }
