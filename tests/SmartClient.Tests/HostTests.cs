@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using OxyPlot.Axes;
+using OxyPlot.Xamarin.Forms;
 using SmartClient.BusinessLogic;
 using SmartClient.Host;
+using Xamarin.Forms;
 using Xunit;
 
 namespace SmartClient.Tests
@@ -244,6 +247,10 @@ namespace SmartClient.Tests
 
             Assert.Contains("== Kiln trend (Demo) ==", shown);
             Assert.Matches(@"Drying guidance value TRF \[%\] \(\d+ points, last [\d.]+\)", shown);
+            // The time axis ends now.
+            var end = DateTime.MinValue;
+            HostPlatform.RunAndWait(() => end = DateTimeAxis.ToDateTime(((StackLayout)((ContentPage)HostPlatform.GetVisiblePage()).Content).Children.OfType<PlotView>().Single().Model.Axes[0].Maximum));
+            Assert.InRange(end, DateTime.Now.AddMinutes(-5), DateTime.Now);
         }
 
         [Fact]

@@ -136,6 +136,11 @@ namespace SmartClient.BusinessLogic
                     // cell is present.
                     cellIsMissing |= !this.heatingSection.Contains(flowTempCell);
                 }
+                else
+                {
+                    // An element that lost its flow temperature keeps only its percent cell.
+                    this.heatingSection.Remove(flowTempCell);
+                }
             }
             else
             {

@@ -85,8 +85,9 @@ namespace SmartClient.BusinessLogic.Manager
                 // On a cache miss, attributes for all trend ids are fetched, not just the
                 // requested ones, so later calls in the same language need no request.
                 trendAttributes = getTrendAttributes(Helper.GetAllTrendIds(), langCode);
+                // A blank answer is not cached, so the next call asks again.
                 if (trendAttributes == null)
-                    trendAttributes = new List<TrendAttribute>();
+                    return new List<TrendAttribute>();
                 // Clearing first means that switching language drops the old entries, so only one
                 // language stays cached.
                 trendAttributesByLangCode.Clear();

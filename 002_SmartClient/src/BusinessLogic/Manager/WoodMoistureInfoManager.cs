@@ -30,7 +30,8 @@ namespace SmartClient.BusinessLogic.Manager
 			int count;
 			if (!countMPsByKilnId.TryGetValue(kilnId, out count))
 			{
-				count = GetWoodMoisture(kilnId).ValueInfos.Length;
+				// No info or no value list: the kiln has no measuring points.
+				count = GetWoodMoisture(kilnId)?.ValueInfos?.Length ?? 0;
 				// TryAdd keeps whichever value got in first if two threads race for the same kiln.
 				countMPsByKilnId.TryAdd(kilnId, count);
 			}

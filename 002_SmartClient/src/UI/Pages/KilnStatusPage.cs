@@ -475,7 +475,7 @@ namespace SmartClient.UI.Pages
 							this.chargeInfoSectionHelper.ShowInfo(chargeInfo);
 						}
 						// Teilbereiche nur anzeigen, wenn Daten auch vorhanden, ansonsten Remove
-						if (!woodMoistureInfo.ValueInfos.Any())
+						if (woodMoistureInfo?.ValueInfos == null || !woodMoistureInfo.ValueInfos.Any())
 						{
 							this.tableView.Root.Remove(this.woodMoistureSection);
 						}
@@ -494,8 +494,8 @@ namespace SmartClient.UI.Pages
 							}
 						}
 
-						// Unlike the wood moisture result above, a null wood temperature result is
-						// tolerated and treated like an empty one.
+						// Like the wood moisture result above, a null wood temperature result is
+						// treated like an empty one.
 						if (woodTempInfo == null || !woodTempInfo.ValueInfos.Any())
 						{
 							this.tableView.Root.Remove(this.woodTemperatureSection);

@@ -239,10 +239,10 @@ namespace SmartClient.UI.Pages
 
         private double getTimeStamp(DateTime dateTime)
         {
-            // Converts a time into fractional days since 1 Jan 1900 as a double for the X axis;
-            // for example 1900-01-02 12:00 gives 1.5. Data points and the axis limits must use
-            // this same conversion or they will not line up.
-            return (dateTime - new DateTime(1900, 1, 1)).TotalDays;
+            // Converts a time into the X value of the date axis (fractional days since 30 Dec
+            // 1899); for example 1899-12-31 12:00 gives 1.5. Data points and the axis limits must
+            // use this same conversion or they will not line up with the axis labels.
+            return DateTimeAxis.ToDouble(dateTime);
         }
 
         private void onAppearing()

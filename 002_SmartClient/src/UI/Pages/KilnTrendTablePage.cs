@@ -357,18 +357,19 @@ namespace SmartClient.UI.Pages
 				caption = getShortCaption(trendId, caption, langCode);
 
 				// Spalten-Header ermitteln
-				headers.Add(new ItemIdPlusValue(trendId, caption));
+				headers.Add(new ItemIdPlusValue(trendId, caption, Color.FromRgb(color.R, color.G, color.B)));
 			});
 
 			// Einträge
 			trends.ToList().ForEach(trend =>
 			{
-				// Rows are grouped by exact timestamp. Values that share a timestamp go into one
-				// row, in the order the data arrives.
+				// Rows are grouped by exact timestamp. A new row gets an empty cell for each
+				// header column, so each value goes under its own trend's column even when another
+				// trend has no sample at this timestamp.
 				Helper.GetTrendAttributes(attributes, trend.ItemId, out _, out OxyColor color, out int valueDivisor);
 				if (!tableEntries.TryGetValue(trend.TimeStamp, out IList<ItemIdPlusValue> row))
 				{
-					row = new List<ItemIdPlusValue>();
+					row = headers.Select(header => new ItemIdPlusValue(header.ItemId, string.Empty, header.TrendColor)).ToList();
 					tableEntries.Add(trend.TimeStamp, row);
 				}
 
