@@ -18,7 +18,7 @@ namespace SmartClient.UI.Pages
 
 		private readonly bool isModalPage;
 		private int appearingCounter;
-		private bool cancelRefreshActivity;
+		private CancellationTokenSource cancelRefreshActivity;
 		private Action cyclicRefreshActivityBF;
 		private bool cyclicRefreshActivitySet;
 		private bool? lastOrientationWasLandscape;
@@ -257,6 +257,9 @@ namespace SmartClient.UI.Pages
 			if (refreshThread == null)
 			{
 				startCyclicRefreshActivityEvent = new AutoResetEvent(false);
+				// Each worker has its own cancel flag, so a worker stopped while its pass still
+				// runs exits after that pass even when the page appears again meanwhile.
+				var cancel = new CancellationTokenSource();
 				// The worker waits up to RefreshIntervall seconds per pass, or less when the event
 				// is set; the first run therefore comes one interval after appearing, not
 				// immediately.
@@ -266,7 +269,7 @@ namespace SmartClient.UI.Pages
 					IPlattformManager plattformManager = MainController.Instance.PlattformManager;
 					try
 					{
-						while (!cancelRefreshActivity)
+						while (!cancel.IsCancellationRequested)
 						{
 							// AutoResetEvent resets itself after releasing one wait, so each Set
 							// triggers exactly one early pass.
@@ -276,8 +279,8 @@ namespace SmartClient.UI.Pages
 							if (!SuspendCyclicRefreshActivity)
 							{
 								// The platform background task brackets only the activity. If the
-								// activity throws, EndBackgroundTask is skipped and the exception
-								// ends the loop through the outer catch.
+								// activity throws, the task is still ended and the exception ends
+								// the loop through the outer catch.
 								int backgroundTaskId = plattformManager.BeginBackgroundTask("PageRefresh");
 								settingsManager.LogNow(LogEntryType.Debug, "Starting cyclic activity in page '" + GetWindowTitle() + "' (Id='" + PageId.ToString() + "')...");
 								CyclicRefreshActivityInProgress = true;
@@ -290,9 +293,9 @@ namespace SmartClient.UI.Pages
 								finally
 								{
 									CyclicRefreshActivityInProgress = false;
+									plattformManager.EndBackgroundTask(backgroundTaskId);
 								}
 								settingsManager.LogNow(LogEntryType.Debug, "...Finished cyclic activity in page '" + GetWindowTitle() + "' (Id='" + PageId.ToString() + "')");
-								plattformManager.EndBackgroundTask(backgroundTaskId);
 							}
 							else
 							{
@@ -305,22 +308,21 @@ namespace SmartClient.UI.Pages
 						settingsManager.LogNow(LogEntryType.Error, "Cyclic activity in page '" + GetWindowTitle() + "' terminated.", ex);
 					}
 				});
-				// The flag is reset before Start so a worker created after an earlier stop does
-				// not exit on its first check.
-				cancelRefreshActivity = false;
+				cancelRefreshActivity = cancel;
 				refreshThread.Start();
 			}
 		}
 
 		private void stopCyclicRefreshActivity()
 		{
-			cancelRefreshActivity = true;
+			cancelRefreshActivity?.Cancel();
 			// Setting the event wakes a waiting worker so it sees the cancel flag at once instead
 			// of sleeping out the interval. If an activity is running, that pass still finishes
 			// before the loop exits.
 			ExecuteCyclicRefreshActivity();
 			// Clearing the reference lets the next OnAppearing create a fresh worker. The old task
-			// may still be finishing its last pass, so two workers can briefly overlap.
+			// may still be finishing its last pass, so two workers can briefly overlap; the old
+			// one then exits.
 			refreshThread = null;
 		}
 
