@@ -60,10 +60,13 @@ namespace SmartClient.BusinessLogic
         }
 
         /// <summary>
-        /// The connection is not disposed here. Only the log database is cleared; settings are
-        /// unaffected.
+        /// Only the log database is cleared; settings are unaffected.
         /// </summary>
-        public void ClearLog() { getOpenConnection(Database.Logs).Execute("DELETE FROM LogEntry"); }
+        public void ClearLog()
+        {
+            using (var connection = getOpenConnection(Database.Logs))
+                connection.Execute("DELETE FROM LogEntry");
+        }
 
         public List<LogEntry> GetLogEntries(DateTime? from = null)
         {
@@ -290,9 +293,16 @@ namespace SmartClient.BusinessLogic
         /// </summary>
         private T getOption<T>(Func<Options, T> optionGetter)
         {
+            // The row is read before cachedOptionsLocker is taken: opening the connection takes
+            // initLocker, and the first initialisation takes cachedOptionsLocker while holding it.
+            var options = cachedOptions;
+            if (options == null)
+                using (var connection = getOpenConnection(Database.Settings))
+                    options = getOptions(connection);
+
             lock (cachedOptionsLocker)
             {
-                if (cachedOptions == null) cachedOptions = getOptions();
+                if (cachedOptions == null) cachedOptions = options;
                 return optionGetter(cachedOptions);
             }
         }
@@ -319,14 +329,18 @@ namespace SmartClient.BusinessLogic
         private void updateOptions(Action<Options> valueSetter, SQLiteConnection connection = null)
         {
             // During initialisation, the connection being set up is passed in. Opening a new one
-            // here would re-enter getOpenConnection before the updateDone flag is set.
-            connection = connection ?? getOpenConnection(Database.Settings);
-            var options = getOptions(connection);
-            valueSetter(options);
-            connection.Update(options);
-            lock (cachedOptionsLocker)
+            // here would re-enter getOpenConnection before the updateDone flag is set. A
+            // connection opened here is closed again.
+            using (var ownConnection = connection == null ? getOpenConnection(Database.Settings) : null)
             {
-                cachedOptions = options;
+                connection = connection ?? ownConnection;
+                var options = getOptions(connection);
+                valueSetter(options);
+                connection.Update(options);
+                lock (cachedOptionsLocker)
+                {
+                    cachedOptions = options;
+                }
             }
         }
 
