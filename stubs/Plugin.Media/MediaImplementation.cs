@@ -9,7 +9,8 @@ namespace Plugin.Media
 {
     /// <summary>
     /// The "device": SMARTCLIENT_CAMERA_IMAGE names the image file that the camera takes and the
-    /// photo library holds. With the variable unset (or its file missing) there is no camera.
+    /// photo library holds. With the variable unset (or its file missing) there is no camera and no
+    /// photo library.
     /// The photo size is not applied: the stand-in has no image codec, so the file is handed on as it is.
     /// </summary>
     internal class MediaImplementation : IMedia
@@ -30,7 +31,7 @@ namespace Plugin.Media
 
         public bool IsPickPhotoSupported
         {
-            get { return true; }
+            get { return IsCameraAvailable; }
         }
 
         public bool IsTakePhotoSupported

@@ -91,12 +91,13 @@ namespace SmartClient.UI
 
         private byte[] getCertBytes(string ressourceId)
         {
-            Stream stream = typeof(RessourceProvider).GetTypeInfo().Assembly.GetManifestResourceStream(ressourceId);
-            // The whole stream is read in one call, so the length must fit in an int.
-            var length = (int)stream.Length;
+            using (Stream stream = typeof(RessourceProvider).GetTypeInfo().Assembly.GetManifestResourceStream(ressourceId))
+            {
+                // The whole stream is read in one call, so the length must fit in an int.
+                var length = (int)stream.Length;
 
-            // The stream and reader are not disposed here.
-            return new BinaryReader(stream).ReadBytes(length);
+                return new BinaryReader(stream).ReadBytes(length);
+            }
         }
 
         private ImageSource getImageSource(string id)

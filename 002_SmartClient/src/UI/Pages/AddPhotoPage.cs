@@ -178,10 +178,10 @@ namespace SmartClient.UI.Pages
             if (String.IsNullOrWhiteSpace(nameEntry.Text))
                 throw new Exception("Name must not be empty.");
 
-            Stream stream = mediaFile.GetStream();
-            // The length is cast to int, so the read assumes a photo smaller than 2 GB; the stream
-            // is not disposed here.
-            byte[] fileBytes = new BinaryReader(stream).ReadBytes((int) stream.Length);
+            byte[] fileBytes;
+            // The length is cast to int, so the read assumes a photo smaller than 2 GB.
+            using (Stream stream = mediaFile.GetStream())
+                fileBytes = new BinaryReader(stream).ReadBytes((int) stream.Length);
             var documentIn =
                 new DocumentIn
                 {
@@ -217,8 +217,8 @@ namespace SmartClient.UI.Pages
 
         private void showSelectedKiln()
         {
-            // RunOnUIThread may queue the delegate, so the finally block can clear this flag
-            // before the reset runs and the Ok item may still appear.
+            // RunOnUIThread returns only after the reset has run, so the finally block clears
+            // this flag after the events it raised.
             showInProgress = true;
             try
             {

@@ -294,9 +294,8 @@ namespace SmartClient.UI.Pages
                 }
                 else
                 {
-                    // Picking also requires IsCameraAvailable, so devices without a camera cannot
-                    // pick from the gallery either.
-                    if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsPickPhotoSupported)
+                    // Picking from the gallery needs no camera.
+                    if (!CrossMedia.Current.IsPickPhotoSupported)
                     {
                         throw new Exception("No camera available.");
                     }
