@@ -31,6 +31,7 @@ namespace SmartClient.BusinessLogic.Manager {
             sb.AppendLine("return blocks;");
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         /// <summary>

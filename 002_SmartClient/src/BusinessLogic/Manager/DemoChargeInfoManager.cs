@@ -51,6 +51,7 @@ namespace SmartClient.BusinessLogic.Manager {
             sb.AppendLine("public ChargeInfo GetChargeInfo(Guid kilnId) {");
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         /// <summary>

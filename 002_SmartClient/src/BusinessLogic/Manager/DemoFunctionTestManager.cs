@@ -424,8 +424,8 @@ namespace SmartClient.BusinessLogic.Manager
 
         /// <summary>
         /// Builds C# text for a constructor that seeds each kiln with its current function test
-        /// settings, read through ManagerFactory, in the same layout as the constructor above. The
-        /// text is collected in sb only.
+        /// settings, read through ManagerFactory, in the same layout as the constructor above, and
+        /// writes it to the console.
         /// </summary>
         public static void GenerateDemoCode()
         {
@@ -450,6 +450,7 @@ namespace SmartClient.BusinessLogic.Manager
             });
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         #endregion Public methods

@@ -13,8 +13,8 @@ namespace SmartClient.BusinessLogic.Manager
     internal class DemoKilnManager : IKilnManager
     {
         /// <summary>
-        /// Builds C# source for a GetKilns body from the kilns KilnManager returns. The text goes
-        /// only into a local StringBuilder and is neither returned nor written anywhere.
+        /// Builds C# source for a GetKilns body from the kilns KilnManager returns and writes it to
+        /// the console.
         /// </summary>
         public static void GenerateDemoCode()
         {
@@ -31,6 +31,7 @@ namespace SmartClient.BusinessLogic.Manager
             sb.AppendLine("return kilns;");
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         /// <summary>

@@ -102,15 +102,17 @@ namespace SmartClient.BusinessLogic.Manager {
             // serving.
             ManagerFactory.Instance.KilnManager.GetKilns().ToList().ForEach(
                     k => {
-                        // A kiln without status yields null here, and that value is passed
-                        // straight into the code generator.
+                        // A kiln without status is skipped.
                         var kilnStatusInfo = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(k.Id);
-                        sb.AppendLine($"statusInfo = {getSourceCodeForNewItem(kilnStatusInfo)};");
-                        sb.AppendLine($"statusInfoByKilnId.TryAdd(new Guid(\"{k.Id}\"), statusInfo);");
+                        if (kilnStatusInfo != null) {
+                            sb.AppendLine($"statusInfo = {getSourceCodeForNewItem(kilnStatusInfo)};");
+                            sb.AppendLine($"statusInfoByKilnId.TryAdd(new Guid(\"{k.Id}\"), statusInfo);");
+                        }
                     }
                 );
             sb.AppendLine("}");
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
 
         }
         public void SetKilnStatus(Guid kilnId, clsEnumsDryingStatusMainNetPC newStatus, Guid? userGroupIdForStartFunctionTest = null, string phaseForContinue = null) {
@@ -161,7 +163,7 @@ namespace SmartClient.BusinessLogic.Manager {
             // Each nullable section is written as the literal text null when absent, which keeps
             // the argument positions stable. String fields are placed inside quotes exactly as
             // stored.
-            return $"new KilnStatusInfo(\"{kilnStatusInfo.DryingGuidanceValue}\", \"{kilnStatusInfo.DryingProgram}\", \"{kilnStatusInfo.DryingPhase}\", \"{kilnStatusInfo.FinalHumidityControlValue}\", \"{kilnStatusInfo.NominalFinalHumidityControlValue}\", \"{kilnStatusInfo.KilnAlias}\", {string.Empty}clsEnumsDryingStatusMainNetPC.{kilnStatusInfo.StatusMainNetPC}, \"{kilnStatusInfo.ElectricEnergy}\", \"{kilnStatusInfo.ElectricPower}\", \"{kilnStatusInfo.ThermicEnergy}\", \"{kilnStatusInfo.ThermicPower}\", {(kilnStatusInfo.TempClimateZone1 == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZone1))}, {(kilnStatusInfo.TempClimateZoneBooster == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZoneBooster))}, {(kilnStatusInfo.TempClimateZone1003 == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZone1003))}, {(kilnStatusInfo.VntInfo == null ? "null" : getSourceCodeForKilnStateVntInfo(kilnStatusInfo.VntInfo) )}, {(kilnStatusInfo.HumInfo == null ? "null" : getSourceCodeForKilnStateHumInfo(kilnStatusInfo.HumInfo))}, {(kilnStatusInfo.HeatingInfo == null ? "null" : getSourceCodeForKilnStateHeatingInfo(kilnStatusInfo.HeatingInfo))}, {(kilnStatusInfo.DehumInfo == null ? "null" : getSourceCodeForKilnStateDehumInfo(kilnStatusInfo.DehumInfo))})";
+            return $"new KilnStatusInfo(\"{kilnStatusInfo.DryingGuidanceValue}\", \"{kilnStatusInfo.DryingProgram}\", \"{kilnStatusInfo.DryingPhase}\", \"{kilnStatusInfo.ProcessDurationHours}\", \"{kilnStatusInfo.ProcessDuration}\", \"{kilnStatusInfo.RemainingProcessDuration}\", \"{kilnStatusInfo.FinishedDate}\", \"{kilnStatusInfo.FinalHumidityControlValue}\", \"{kilnStatusInfo.NominalFinalHumidityControlValue}\", \"{kilnStatusInfo.KilnAlias}\", {string.Empty}clsEnumsDryingStatusMainNetPC.{kilnStatusInfo.StatusMainNetPC}, \"{kilnStatusInfo.ElectricEnergy}\", \"{kilnStatusInfo.ElectricPower}\", \"{kilnStatusInfo.ThermicEnergy}\", \"{kilnStatusInfo.ThermicPower}\", {(kilnStatusInfo.TempClimateZone1 == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZone1))}, {(kilnStatusInfo.TempClimateZoneBooster == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZoneBooster))}, {(kilnStatusInfo.TempClimateZone1003 == null ? "null" : getSourceCodeForKilnStateClimateInfo(kilnStatusInfo.TempClimateZone1003))}, {(kilnStatusInfo.VntInfo == null ? "null" : getSourceCodeForKilnStateVntInfo(kilnStatusInfo.VntInfo) )}, {(kilnStatusInfo.HumInfo == null ? "null" : getSourceCodeForKilnStateHumInfo(kilnStatusInfo.HumInfo))}, {(kilnStatusInfo.HeatingInfo == null ? "null" : getSourceCodeForKilnStateHeatingInfo(kilnStatusInfo.HeatingInfo))}, {(kilnStatusInfo.DehumInfo == null ? "null" : getSourceCodeForKilnStateDehumInfo(kilnStatusInfo.DehumInfo))}, {kilnStatusInfo.HasOpenLogBookEntries.GetSourceCode()})";
         }
         /// <summary>
         /// Returns the stored instance itself, or null for an unknown id.

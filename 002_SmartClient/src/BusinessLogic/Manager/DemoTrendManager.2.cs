@@ -46,6 +46,7 @@ namespace SmartClient.BusinessLogic.Manager
             sb.AppendLine("}");
 
             sb.AppendLine("==================================");
+            Console.WriteLine(sb.ToString());
         }
 
         static string getSourceCodeForNewItem(IList<TrendValueWithDateTime> currentTrendValues)

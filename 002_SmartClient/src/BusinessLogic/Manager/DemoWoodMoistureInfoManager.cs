@@ -110,6 +110,7 @@ namespace SmartClient.BusinessLogic.Manager
             );
             text.AppendLine("}");
             text.AppendLine("==================================");
+            Console.WriteLine(text.ToString());
         }
 
         /// <summary>

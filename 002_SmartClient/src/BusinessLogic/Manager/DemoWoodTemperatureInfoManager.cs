@@ -44,6 +44,7 @@ namespace SmartClient.BusinessLogic.Manager
             });
             text.AppendLine("}");
             text.AppendLine("==================================");
+            Console.WriteLine(text.ToString());
         }
 
         private static string getSourceCodeForNewItem(WoodTemperatureInfo temperatureInfo)
