@@ -157,7 +157,9 @@ namespace SmartClient.UI.Pages
 				{
 					await this.Navigation.PopModalAsync();
 					// A reset or a change to the demo switch always reopens the login with the
-					// previous page; demo mode is used when the switch is on or after a reset.
+					// previous page; it logs in by itself when the switch is on or after a reset
+					// (into the demo). A language change alone reopens the login, which logs in
+					// again by itself in the mode that is set.
 					if (demoChanged || resetSettings)
 					{
 						MainController.Instance.ShowLogin(this.previousPage, isDemo || resetSettings);
@@ -342,9 +344,8 @@ namespace SmartClient.UI.Pages
 			}
 			finally
 			{
-				// This runs when the UI-thread delegate has been queued, not necessarily after it
-				// has run, so events from that delegate may still reach showOkToolbarItem after
-				// the flag is cleared.
+				// RunOnUIThread returns only after the UI-thread delegate has run, so the events
+				// it raised have already been ignored.
 				this.changeMade = false;
 				this.showInProgress = false;
 			}
