@@ -91,13 +91,12 @@ namespace SmartClient.UI
 
         private byte[] getCertBytes(string ressourceId)
         {
-            using (Stream stream = typeof(RessourceProvider).GetTypeInfo().Assembly.GetManifestResourceStream(ressourceId))
-            {
-                // The whole stream is read in one call, so the length must fit in an int.
-                var length = (int)stream.Length;
+            Stream stream = typeof(RessourceProvider).GetTypeInfo().Assembly.GetManifestResourceStream(ressourceId);
+            // The whole stream is read in one call, so the length must fit in an int.
+            var length = (int)stream.Length;
 
-                return new BinaryReader(stream).ReadBytes(length);
-            }
+            // The stream and reader are not disposed here.
+            return new BinaryReader(stream).ReadBytes(length);
         }
 
         private ImageSource getImageSource(string id)
