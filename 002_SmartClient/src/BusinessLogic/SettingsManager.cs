@@ -295,11 +295,7 @@ namespace SmartClient.BusinessLogic
         {
             // The row is read before cachedOptionsLocker is taken: opening the connection takes
             // initLocker, and the first initialisation takes cachedOptionsLocker while holding it.
-            var options = cachedOptions;
-            if (options == null)
-                using (var connection = getOpenConnection(Database.Settings))
-                    options = getOptions(connection);
-
+            var options = cachedOptions ?? getOptions();
             lock (cachedOptionsLocker)
             {
                 if (cachedOptions == null) cachedOptions = options;
@@ -309,10 +305,13 @@ namespace SmartClient.BusinessLogic
 
         private Options getOptions(SQLiteConnection connection = null)
         {
-            connection = connection ?? getOpenConnection(Database.Settings);
-            // First() throws if the Options table is empty. The settings database initialisation
-            // always inserts a row before this is reached.
-            return connection.Table<Options>().First();
+            // A connection opened here is closed again.
+            using (var ownConnection = connection == null ? getOpenConnection(Database.Settings) : null)
+            {
+                // First() throws if the Options table is empty. The settings database initialisation
+                // always inserts a row before this is reached.
+                return (connection ?? ownConnection).Table<Options>().First();
+            }
         }
 
         private void updateLogsDatabase(SQLiteConnection connection)
