@@ -21,14 +21,12 @@ namespace SYSAVIA.Shared.Basic.DataAccess
         {
             // The id goes in as a parameter and is compared as it is, so only the certificate
             // with exactly this download id is found. A null downloadId is compared as ''.
-            var scClientCert = LoadItems("DownloadId = @DownloadId", new CommandParameter("@DownloadId", downloadId ?? string.Empty)).FirstOrDefault();
-
-            return scClientCert;
+            return LoadItems("DownloadId = @DownloadId", new CommandParameter("@DownloadId", downloadId ?? string.Empty)).FirstOrDefault();
         }
 
         protected override DomainItems.SmartClientCertificate GetFromDataReader(IDataReader reader)
         {
-            var cert = new DomainItems.SmartClientCertificate
+            return new DomainItems.SmartClientCertificate
             {
                 Id = MBConversion.VarToGuid(reader["Id"]),
                 FileName = MBConversion.VarToStr(reader["FileName"]),
@@ -36,8 +34,6 @@ namespace SYSAVIA.Shared.Basic.DataAccess
                 LicenceId = MBConversion.VarToGuid(reader["Licence_Id"]),
                 Certificate = reader["Certificate"] as byte[]
             };
-
-            return cert;
         }
         protected override string GetTableName() => "SmartClientCertificates";
     }
