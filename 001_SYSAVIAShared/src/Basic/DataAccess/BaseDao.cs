@@ -113,16 +113,16 @@ namespace SYSAVIA.Shared.Basic.DataAccess
                 commandText = commandText + " WHERE " + whereClause;
             }
 
-            var files = new List<TItem>();
+            var items = new List<TItem>();
             using (IDataReader reader = new DataAccessManager(ConnectionParameter).ExecuteReader(commandText, parameters))
             {
                 while (reader.Read())
                 {
-                    files.Add(GetFromDataReader(reader));
+                    items.Add(GetFromDataReader(reader));
                 }
             }
 
-            return files;
+            return items;
         }
 
         #endregion
