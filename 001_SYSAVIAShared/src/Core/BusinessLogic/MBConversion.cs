@@ -232,22 +232,22 @@ namespace SYSAVIA.Shared.Core.BusinessLogic
                 return string.Empty;
             }
 
-            string m;
+            string format;
 
             const string sPointSymbol = ".";
             const string sPointChar = "0";
             const string defaultFormatString = "###,###,###,###,##0";
 
-            m = defaultFormatString;
+            format = defaultFormatString;
 
             for (var i = 0; i < decimalPlaces; i++)
             {
                 if (i == 0)
                 {
-                    m = m + sPointSymbol;
+                    format = format + sPointSymbol;
                 }
 
-                m = m + sPointChar;
+                format = format + sPointChar;
             }
 
             // Without withRound, ToString still rounds for display, but it uses its own midpoint
@@ -258,7 +258,7 @@ namespace SYSAVIA.Shared.Core.BusinessLogic
                 value = Math.Round(value.Value, decimalPlaces, MidpointRounding.AwayFromZero);
             }
 
-            return (value.Value.ToString(m));
+            return (value.Value.ToString(format));
         }
 
         /// <summary>
@@ -630,8 +630,8 @@ namespace SYSAVIA.Shared.Core.BusinessLogic
             using (var contentStream = new MemoryStream())
             using (TextWriter textWriter = new StreamWriter(contentStream))
             {
-                // StreamWriter writes UTF-8 with a byte order mark, so the array starts with those
-                // bytes.
+                // StreamWriter writes UTF-8 without a byte order mark, so the array starts with the
+                // XML declaration.
                 doc.Save(textWriter);
                 textWriter.Flush();
                 // ToArray copies the whole buffer no matter where the stream position is.
