@@ -43,8 +43,7 @@ namespace SmartClient.UI.Controls
 		{
 			// The base constructor has already built a grid; this replaces it with one that adds
 			// the state label.
-			var view = GridCreator.GetGrid(actualSize, Col1Label, SwitchControl, out actualLabel);
-			base.View = view;
+			base.View = GridCreator.GetGrid(actualSize, Col1Label, SwitchControl, out actualLabel);
 			onText = Helper.GetLangText(Global.On);
 			offText = Helper.GetLangText(Global.Off);
 		}

@@ -50,8 +50,7 @@ namespace SmartClient.UI.Controls
         {
             // The grid factory creates the three views and hands them back, so the setters below
             // reach the same controls that are displayed.
-            var view = GridCreator.GetStatusIconAndNameGrid(out kilnStatusLabel, out kilnStatusImage, out kilnStatusText);
-            View = view;
+            View = GridCreator.GetStatusIconAndNameGrid(out kilnStatusLabel, out kilnStatusImage, out kilnStatusText);
             // The cell stays enabled so it can be tapped.
             IsEnabled = true;
         }

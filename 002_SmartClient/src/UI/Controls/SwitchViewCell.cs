@@ -60,8 +60,7 @@ namespace SmartClient.UI.Controls
 		public SwitchViewCell(NamedSize captionSize, bool isCellEnabled = true, double captionStarFactor = 1.0, double switchStarFactor = 1.0)
         {
             IsEnabled = isCellEnabled;
-			var view = GridCreator.GetGrid(captionSize, out Col1Label, out SwitchControl, captionStarFactor, switchStarFactor);
-			View = view;
+			View = GridCreator.GetGrid(captionSize, out Col1Label, out SwitchControl, captionStarFactor, switchStarFactor);
 			SwitchControl.Toggled += onSwitchControlToggled;
 		}
 

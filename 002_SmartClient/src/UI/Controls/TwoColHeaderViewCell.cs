@@ -147,8 +147,7 @@ namespace SmartClient.UI.Controls
             Color? col1TextColor = null, Color? col2TextColor = null)
 		{
 			// The two stack layouts hold each column's label and image and are the tap targets.
-			var view = GridCreator.GetGrid(col1Size, col2Size, out textStackLayout, out valueStackLayout, out col1Label, out col2Label, out col1Image, out col2Image);
-			View = view;
+			View = GridCreator.GetGrid(col1Size, col2Size, out textStackLayout, out valueStackLayout, out col1Label, out col2Label, out col1Image, out col2Image);
             IsEnabled = isCellEnabled;
 			Text1Color = col1TextColor;
 			Text2Color = col2TextColor;

@@ -61,8 +61,7 @@ namespace SmartClient.UI.Controls
         public TwoColViewCell(NamedSize col1Size = NamedSize.Small, NamedSize col2Size = NamedSize.Medium, bool isCellEnabled = false,
             Color? col1TextColor = null, Color? col2TextColor = null)
         {
-            var view = GridCreator.GetGrid(col1Size, col2Size, out col1Label, out col2Label);
-            View = view;
+            View = GridCreator.GetGrid(col1Size, col2Size, out col1Label, out col2Label);
             IsEnabled = isCellEnabled;
             // Null colors are passed to ScreenHelper too, which decides how to apply them.
             Text1Color = col1TextColor;
