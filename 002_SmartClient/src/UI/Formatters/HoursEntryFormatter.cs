@@ -26,11 +26,11 @@ namespace SmartClient.UI.Formatters
 		/// <summary>
 		/// Adds the value only when it lies between min and max inclusive.
 		/// </summary>
-		private void addEntry(int i, uint min, uint max)
+		private void addEntry(int hours, uint min, uint max)
 		{
-			if (i >= min && i <= max)
+			if (hours >= min && hours <= max)
 			{
-				entries.Add(i.ToString());
+				entries.Add(hours.ToString());
 			}
 		}
 
