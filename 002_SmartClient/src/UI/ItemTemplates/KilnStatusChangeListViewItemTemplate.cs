@@ -26,14 +26,14 @@ namespace SmartClient.UI.ItemTemplates
                 Children = { labelInfo }
             };
 
-            var grid = new StackLayout
+            var outerLayout = new StackLayout
             {
                 Padding = new Thickness(15, 10, 0, 15),
                 Orientation = StackOrientation.Vertical,
                 Children = { labelLayout }
             };
 
-            View = grid;
+            View = outerLayout;
         }
     }
 }

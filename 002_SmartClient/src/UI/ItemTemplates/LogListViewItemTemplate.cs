@@ -52,14 +52,14 @@ namespace SmartClient.UI.ItemTemplates
 			    Children = { rulerDateTimeLayout, labelType, labelInfo }
             };
 
-            var grid = new StackLayout
+            var outerLayout = new StackLayout
 			{
 				Padding = new Thickness(0, 5, 0, 10),
 				Orientation = StackOrientation.Vertical,
 			    Children = { labelLayout }
             };
 
-			View = grid;
+			View = outerLayout;
         }
     }
 }

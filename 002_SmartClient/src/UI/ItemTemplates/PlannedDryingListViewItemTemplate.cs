@@ -13,14 +13,14 @@ namespace SmartClient.UI.ItemTemplates
     {
 		public PlannedDryingListViewItemTemplate()
         {
-			var imageTest = new Image
+			var selectionImage = new Image
 			{
 				Aspect = Aspect.AspectFit,
 			    VerticalOptions = LayoutOptions.CenterAndExpand
             };
 			// SelectionImage marks the chosen state; a null source leaves the image empty but
 			// keeps the row.
-			imageTest.SetBinding(Image.SourceProperty, "SelectionImage");
+			selectionImage.SetBinding(Image.SourceProperty, "SelectionImage");
 
 			var labelDesc = new Label
 			{
@@ -37,7 +37,7 @@ namespace SmartClient.UI.ItemTemplates
             var labelLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
-                Children = { imageTest, labelDesc }
+                Children = { selectionImage, labelDesc }
             };
 
 			var labelsLayout = new StackLayout
@@ -46,14 +46,14 @@ namespace SmartClient.UI.ItemTemplates
                 Children = { labelLayout }
             };
 
-			var grid = new StackLayout
+			var outerLayout = new StackLayout
 			{
 				Padding = new Thickness(0, 5, 0, 10),
 				Orientation = StackOrientation.Vertical,
 			    Children = { labelsLayout }
             };
 
-			View = grid;
+			View = outerLayout;
         }
     }
 }

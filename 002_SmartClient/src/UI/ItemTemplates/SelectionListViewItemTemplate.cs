@@ -13,12 +13,12 @@ namespace SmartClient.UI.ItemTemplates
     {
         public SelectionListViewItemTemplate()
         {
-            var imageTest = new Image
+            var selectionImage = new Image
             {
                 Aspect = Aspect.AspectFit,
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
-            imageTest.SetBinding(Image.SourceProperty, "SelectionImage");
+            selectionImage.SetBinding(Image.SourceProperty, "SelectionImage");
 
             var labelDesc = new Label
             {
@@ -35,7 +35,7 @@ namespace SmartClient.UI.ItemTemplates
             var labelLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
-                Children = { imageTest, labelDesc }
+                Children = { selectionImage, labelDesc }
             };
             // The same style object is applied to three nested layouts, so its setters must suit
             // StackLayout targets.
@@ -51,14 +51,14 @@ namespace SmartClient.UI.ItemTemplates
             labelsLayout.SetBinding(VisualElement.StyleProperty,
                 "NameVisualElementStyle");
 
-            var grid = new StackLayout
+            var outerLayout = new StackLayout
             {
                 Padding = new Thickness(0, 5, 0, 10),
                 Orientation = StackOrientation.Vertical,
                 Children = { labelsLayout }
             };
 
-            View = grid;
+            View = outerLayout;
 
             // The binding is set after View is assigned because View is null until then.
             View.SetBinding(VisualElement.StyleProperty,
