@@ -271,7 +271,7 @@ namespace SmartClient.BusinessLogic
                 var connection = new SQLiteConnection(Helper.GetPersonalFolderFile(database), true);
                 // Schema creation and default seeding run once per database per instance. After
                 // that, each call only opens a fresh connection.
-                if (!updateDone.TryGetValue(database, out var value) || !value)
+                if (!updateDone.TryGetValue(database, out var done) || !done)
                 {
                     if (database == Database.Settings)
                         updateSettingsDatabase(connection);
@@ -280,7 +280,7 @@ namespace SmartClient.BusinessLogic
 
                     // The flag is set only after the update succeeds. If initialisation throws, it
                     // is retried on the next open.
-                    updateDone.AddOrUpdate(database, true, (database1, b) => true);
+                    updateDone.AddOrUpdate(database, true, (key, oldValue) => true);
                 }
 
                 return connection;
