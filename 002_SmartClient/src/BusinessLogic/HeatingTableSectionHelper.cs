@@ -162,7 +162,7 @@ namespace SmartClient.BusinessLogic
             bool cellIsMissing1;
             bool cellIsMissing2;
             bool cellIsMissing3;
-            bool cellIsMissing4;
+            bool cellIsMissingBooster;
             string suffix1 = "1";
             string suffix2 = "2";
             string suffix3 = "3";
@@ -226,13 +226,13 @@ namespace SmartClient.BusinessLogic
                                Helper.GetLangText(LanguageItems.KilnStatusScreen.Heating) + " " + suffixBooster + ":",
                                heatingInfo?.HeatingBooster, this.flowTempCellHeatingBooster,
                                Helper.GetLangText(LanguageItems.KilnStatusScreen.TF) + " " + suffixBooster + ":",
-                               heatingInfo?.FlowTemperatureBooster, out cellIsMissing4);
+                               heatingInfo?.FlowTemperatureBooster, out cellIsMissingBooster);
 
 
             // The non-short-circuit | is used on results that are already computed, so all four
             // elements have been updated before the flags are combined. The section is rebuilt if
             // any element reports a missing cell.
-            cellIsMissing = cellIsMissing1 | cellIsMissing2 | cellIsMissing3 | cellIsMissing4;
+            cellIsMissing = cellIsMissing1 | cellIsMissing2 | cellIsMissing3 | cellIsMissingBooster;
         }
     }
 }
