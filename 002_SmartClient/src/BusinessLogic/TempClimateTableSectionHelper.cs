@@ -326,7 +326,7 @@ namespace SmartClient.BusinessLogic
 		/// </summary>
 		private void updateValueRows(FourColViewCell tempCell, FourColViewCell emcCell, KilnStateTempClimateInfo tempClimateInfo)
 		{
-			Color soolRed = Color.Red;
+			Color entrySideColor = Color.Red;
 
 			string tempCol1 = KilnStatusScreen.DB.GetLangText() + " " + tempClimateInfo.Caption;
 			string tempCol2 = tempClimateInfo.TempNomZone.FormatNumber(1) + " °C";
@@ -341,19 +341,19 @@ namespace SmartClient.BusinessLogic
 			// is also red, so the operator sees which sensor is controlling.
 			if (tempClimateInfo.EntrySide != SollDirection.Unkown)
 			{
-				tempCol2Color = soolRed;
+				tempCol2Color = entrySideColor;
 			}
 
 			if (tempClimateInfo.EntrySide == SollDirection.First)
 			{
-				tempCol3Color = soolRed;
+				tempCol3Color = entrySideColor;
 			}
 
 			// Column 4 is only marked when it holds a value, so an empty cell never receives a
 			// colour.
 			if (tempClimateInfo.EntrySide == SollDirection.Second && tempClimateInfo.TempAct2Zone != null)
 			{
-				tempCol4Color = soolRed;
+				tempCol4Color = entrySideColor;
 			}
 
 			tempCell.Col1Text = tempCol1;
@@ -377,17 +377,17 @@ namespace SmartClient.BusinessLogic
 				Color? emcCol4Color = null;
 				if (tempClimateInfo.EntrySide != SollDirection.Unkown)
 				{
-					emcCol2Color = soolRed;
+					emcCol2Color = entrySideColor;
 				}
 
 				if (tempClimateInfo.EntrySide == SollDirection.First)
 				{
-					emcCol3Color = soolRed;
+					emcCol3Color = entrySideColor;
 				}
 
 				if (tempClimateInfo.EntrySide == SollDirection.Second && tempClimateInfo.EmcAct2Zone != null)
 				{
-					emcCol4Color = soolRed;
+					emcCol4Color = entrySideColor;
 				}
 
 				emcCell.Col1Text = emcCol1;
