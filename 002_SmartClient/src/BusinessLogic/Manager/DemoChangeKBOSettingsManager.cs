@@ -11,11 +11,11 @@ namespace SmartClient.BusinessLogic.Manager {
         /// shared with later reads.
         /// </summary>
         public void ChangeNomFinalMoisture(Guid kilnId, double newValue) {
-            KilnStatusInfo kso = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
+            KilnStatusInfo kilnStatus = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
 
             Thread.Sleep(2000);
 
-            kso.NominalFinalHumidityControlValue = Helper.FormatNumber(newValue);
+            kilnStatus.NominalFinalHumidityControlValue = Helper.FormatNumber(newValue);
         }
     }
 }

@@ -23,18 +23,18 @@ namespace SmartClient.BusinessLogic.Manager {
             int processNumber = 1000;
 
             kilnManager.GetKilns().ForEach(kiln => {
-                var kso = kilnStatusInfoManager.GetKilnStatus(kiln.Id);
-                if(kso != null) {
+                var kilnStatus = kilnStatusInfoManager.GetKilnStatus(kiln.Id);
+                if(kilnStatus != null) {
                     this.kilnByKilnId.Add(kiln.Id, kiln);
                     this.chargeInfoByKilnId.Add(kiln.Id, new ChargeInfo(
                                                              string.Empty,
-                                                             string.IsNullOrEmpty(kso.DryingProgram) ? "123456" : kso.DryingProgram.Length.ToString(),
-                                                             string.IsNullOrEmpty(kso.DryingPhase) ? "0815" : kso.DryingPhase.Length.ToString(),
+                                                             string.IsNullOrEmpty(kilnStatus.DryingProgram) ? "123456" : kilnStatus.DryingProgram.Length.ToString(),
+                                                             string.IsNullOrEmpty(kilnStatus.DryingPhase) ? "0815" : kilnStatus.DryingPhase.Length.ToString(),
                                                              string.Empty,
                                                              "Fi",
                                                              default,
                                                              default,
-                                                             kso.NominalFinalHumidityControlValue,
+                                                             kilnStatus.NominalFinalHumidityControlValue,
                                                              string.Empty,
                                                              processNumber++
                         ));
@@ -85,10 +85,10 @@ namespace SmartClient.BusinessLogic.Manager {
 
 
         private string getKilnDryingProgram(Guid kilnId) {
-            var kso = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
+            var kilnStatus = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
 
-            if(kso != null) {
-                return kso.DryingProgram;
+            if(kilnStatus != null) {
+                return kilnStatus.DryingProgram;
             }
 
             return string.Empty;
