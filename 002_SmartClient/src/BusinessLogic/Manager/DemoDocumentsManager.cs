@@ -35,14 +35,12 @@ namespace SmartClient.BusinessLogic.Manager {
         }
 
         private byte[] getDemoPictureContent() {
-            byte[] dummy = new byte[3]{1,2,3};
-            
-            return dummy;
+            return new byte[3]{1,2,3};
         }
 
         public List<DryingDocumentOut> GetCurrentDryingDocuments(Guid kilnId) {
-            if(this.documentsByKilnId.TryGetValue(kilnId, out var dryingDocumentOut)) {
-                return dryingDocumentOut;
+            if(this.documentsByKilnId.TryGetValue(kilnId, out var documents)) {
+                return documents;
             }
 
             return new List<DryingDocumentOut>();
