@@ -488,50 +488,50 @@ namespace SmartClient.BusinessLogic.Manager
                     infoProperty.SetValue(info, requestProperty.GetValue(request));
                     // Mirroring into the live status is optional: with no status for the kiln,
                     // only the function test info is updated.
-                    var temp = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
+                    var kilnStatus = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
 
-                    if (temp != null)
+                    if (kilnStatus != null)
                     {
                         // THIS IS A HACK BUT DEMO :)
 
-                        if (name.Equals("DehumValue") && temp.DehumInfo != null)
+                        if (name.Equals("DehumValue") && kilnStatus.DehumInfo != null)
                         {
                             // The Specified flag is set together with the value each time, so the
                             // status reports the mirrored field as present.
-                            temp.DehumInfo.Flap1ActSpecified = true;
-                            temp.DehumInfo.Flap1Act = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.DehumInfo.Flap1ActSpecified = true;
+                            kilnStatus.DehumInfo.Flap1Act = Helper.VarToInt(requestProperty.GetValue(request));
                         }
-                        else if (name.Equals("FanValue") && temp.VntInfo != null)
+                        else if (name.Equals("FanValue") && kilnStatus.VntInfo != null)
                         {
-                            temp.VntInfo.Vnt1ActSpecified = true;
-                            temp.VntInfo.Vnt1Act = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.VntInfo.Vnt1ActSpecified = true;
+                            kilnStatus.VntInfo.Vnt1Act = Helper.VarToInt(requestProperty.GetValue(request));
                         }
-                        else if (name.Equals("FanAirDirection") && temp.VntInfo != null)
+                        else if (name.Equals("FanAirDirection") && kilnStatus.VntInfo != null)
                         {
-                            temp.VntInfo.VntDirSpecified = true;
+                            kilnStatus.VntInfo.VntDirSpecified = true;
                             // Shifts the direction by one, so a request value of 0 becomes VntDir
                             // 1 and 1 becomes 2.
-                            temp.VntInfo.VntDir = Helper.VarToInt(requestProperty.GetValue(request)) + 1;
+                            kilnStatus.VntInfo.VntDir = Helper.VarToInt(requestProperty.GetValue(request)) + 1;
                         }
-                        else if (name.Equals("HeatPumpValue") && temp.HeatingInfo != null)
+                        else if (name.Equals("HeatPumpValue") && kilnStatus.HeatingInfo != null)
                         {
-                            temp.HeatingInfo.Heating1Specified = true;
-                            temp.HeatingInfo.Heating1 = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.HeatingInfo.Heating1Specified = true;
+                            kilnStatus.HeatingInfo.Heating1 = Helper.VarToInt(requestProperty.GetValue(request));
                         }
-                        else if (name.Equals("Hum1Value") && temp.HumInfo != null)
+                        else if (name.Equals("Hum1Value") && kilnStatus.HumInfo != null)
                         {
-                            temp.HumInfo.Hum1ActSpecified = true;
-                            temp.HumInfo.Hum1Act = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.HumInfo.Hum1ActSpecified = true;
+                            kilnStatus.HumInfo.Hum1Act = Helper.VarToInt(requestProperty.GetValue(request));
                         }
-                        else if (name.Equals("Hum2Value") && temp.HumInfo != null)
+                        else if (name.Equals("Hum2Value") && kilnStatus.HumInfo != null)
                         {
-                            temp.HumInfo.Hum2ActSpecified = true;
-                            temp.HumInfo.Hum2Act = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.HumInfo.Hum2ActSpecified = true;
+                            kilnStatus.HumInfo.Hum2Act = Helper.VarToInt(requestProperty.GetValue(request));
                         }
-                        else if (name.Equals("HumAValue") && temp.HumInfo != null)
+                        else if (name.Equals("HumAValue") && kilnStatus.HumInfo != null)
                         {
-                            temp.HumInfo.HumAActSpecified = true;
-                            temp.HumInfo.HumAAct = Helper.VarToInt(requestProperty.GetValue(request));
+                            kilnStatus.HumInfo.HumAActSpecified = true;
+                            kilnStatus.HumInfo.HumAAct = Helper.VarToInt(requestProperty.GetValue(request));
                         }
                     }
                 }
