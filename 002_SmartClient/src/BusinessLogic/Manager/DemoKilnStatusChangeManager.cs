@@ -113,7 +113,7 @@ namespace SmartClient.BusinessLogic.Manager
                         {
                             // Only planned dryings from the demo manager are matched. An unknown
                             // id skips the copy but still assigns a process number below.
-                            var drying = chargeInfoManager.GetPlannedDryings().FirstOrDefault(drying1 => drying1.Id.Equals(dryingIdForStart.Value));
+                            var drying = chargeInfoManager.GetPlannedDryings().FirstOrDefault(plannedDrying => plannedDrying.Id.Equals(dryingIdForStart.Value));
                             if (drying != null)
                             {
                                 // Changes the object returned by GetKilnStatus in place, so the
