@@ -133,7 +133,7 @@ namespace SmartClient.BusinessLogic.Manager {
             if (newStatus == clsEnumsDryingStatusMainNetPC.FunctionTest && userGroupIdForStartFunctionTest != null) {
                 // The update factory ignores the old value, so a repeated function-test start
                 // simply replaces the group with the latest one.
-                functionTestUserGroupIdByKilnId.AddOrUpdate(kilnId, userGroupIdForStartFunctionTest.Value, new Func<Guid, Guid, Guid>((guid, guid1) => userGroupIdForStartFunctionTest.Value));
+                functionTestUserGroupIdByKilnId.AddOrUpdate(kilnId, userGroupIdForStartFunctionTest.Value, new Func<Guid, Guid, Guid>((key, oldValue) => userGroupIdForStartFunctionTest.Value));
 			} else {
 				// Removing an id that has no entry is a no-op, so this runs for every
 				// non-function-test status without a lookup first.
@@ -188,9 +188,9 @@ namespace SmartClient.BusinessLogic.Manager {
             block.Kilns.ToList().ForEach(k => {
                 // This goes through the single-kiln overload, so the demo check runs once more for
                 // each kiln.
-                var kiln = GetKilnStatus(k.Id);
-                if (kiln != null) {
-                    items.Add(kiln);
+                var kilnStatus = GetKilnStatus(k.Id);
+                if (kilnStatus != null) {
+                    items.Add(kilnStatus);
                 }
             });
             return items;
