@@ -139,13 +139,13 @@ namespace SmartClient.BusinessLogic.Manager
 
                 // Looked up before the removal below so its number and documents can be carried
                 // over.
-                var entryFromDB = entries.FirstOrDefault(bookEntry => bookEntry.Id.Equals(entry.Id));
+                var existingEntry = entries.FirstOrDefault(bookEntry => bookEntry.Id.Equals(entry.Id));
 
                 int entryNumber;
-                if (entryFromDB != null)
+                if (existingEntry != null)
                 {
                     entries.RemoveAll(bookEntry => bookEntry.Id.Equals(entry.Id));
-                    entryNumber = entryFromDB.Number;
+                    entryNumber = existingEntry.Number;
                 }
                 else
                 {
@@ -196,7 +196,7 @@ namespace SmartClient.BusinessLogic.Manager
 
                     // A new entry takes only its uploaded documents; deleted ids are irrelevant
                     // because it has none yet.
-                    if (entryFromDB == null)
+                    if (existingEntry == null)
                     {
                         if (entry.NewOrChangedDocuments != null)
                         {
@@ -208,7 +208,7 @@ namespace SmartClient.BusinessLogic.Manager
                     {
                         // The previous document list is reused, not copied, and is edited in place
                         // below.
-                        logBookEntry.Documents = entryFromDB.Documents;
+                        logBookEntry.Documents = existingEntry.Documents;
                         if (logBookEntry.Documents == null && entry.NewOrChangedDocuments != null)
                         {
                             logBookEntry.Documents = new List<LogBookEntryDocumentOut>();
@@ -253,7 +253,7 @@ namespace SmartClient.BusinessLogic.Manager
 
             // Recomputed after every save so the kiln status reflects whether any entry is still
             // open, including after closing the last one.
-            var hasOpenLogBookEntries = openEntriesByKilnId.TryGetValue(kilnId, out List<LogBookEntryOut> es) && es.Any();
+            var hasOpenLogBookEntries = openEntriesByKilnId.TryGetValue(kilnId, out List<LogBookEntryOut> openEntries) && openEntries.Any();
             var status = ManagerFactory.Instance.KilnStatusInfoManager.GetKilnStatus(kilnId);
             if (status != null)
             {
