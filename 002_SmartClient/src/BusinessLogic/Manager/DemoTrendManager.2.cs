@@ -101,7 +101,7 @@ namespace SmartClient.BusinessLogic.Manager
             {
                 // Min throws on an empty stored list, so every kiln entry must hold at least one
                 // value.
-                DateTime minTimeStamp = trendData.Min(time => time.TimeStamp);
+                DateTime minTimeStamp = trendData.Min(value => value.TimeStamp);
                 // The shift moves the earliest stored stamp onto fromDate. For example, an
                 // earliest stamp of 08:00 and a fromDate of 10:00 give a delta of +2 h, and every
                 // value moves by 2 h. The delta is negative when fromDate is earlier.
@@ -114,7 +114,7 @@ namespace SmartClient.BusinessLogic.Manager
 
                 // Only values whose ItemId is requested are returned. An empty trendIds list gives
                 // an empty result.
-                return trendData.Where(time => trendIds.Any(id => id == time.ItemId)).ToList();
+                return trendData.Where(value => trendIds.Any(id => id == value.ItemId)).ToList();
             }
             return null;
         }
