@@ -53,9 +53,9 @@ namespace SmartClient.BusinessLogic.Manager
         /// Direct enum cast: the two enums must keep the same underlying numbers, or a setting
         /// silently maps to a different member.
         /// </summary>
-        private static SmartClient.Core.webaccess.DryingAssistantMpSetting toWebAccess(DryingAssistantMpSetting dryingAssistantEFKSetting)
+        private static SmartClient.Core.webaccess.DryingAssistantMpSetting toWebAccess(DryingAssistantMpSetting setting)
         {
-            return (SmartClient.Core.webaccess.DryingAssistantMpSetting)dryingAssistantEFKSetting;
+            return (SmartClient.Core.webaccess.DryingAssistantMpSetting)setting;
         }
 
         private void changeSettings(System.Guid kilnId, DryingAssistantSettings newSettings)
@@ -116,8 +116,8 @@ namespace SmartClient.BusinessLogic.Manager
                 string settingsJson = Newtonsoft.Json.JsonConvert.SerializeObject(toWebAccess(settings));
                 // The preview is requested with PUT because the candidate settings travel in the
                 // body; nothing is stored by this call.
-                string previewInfo = Helper.FireRESTWebAccessPUT("dryingAssistantPreview/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId.ToString(), settingsJson);
-                return fromWebAccess(Newtonsoft.Json.JsonConvert.DeserializeObject<Core.webaccess.DryingAssistantPreview>(previewInfo));
+                string previewJson = Helper.FireRESTWebAccessPUT("dryingAssistantPreview/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId.ToString(), settingsJson);
+                return fromWebAccess(Newtonsoft.Json.JsonConvert.DeserializeObject<Core.webaccess.DryingAssistantPreview>(previewJson));
             }
             return null;
         }
