@@ -17,7 +17,7 @@ namespace SmartClient.BusinessLogic.Manager
   {
     private AutoResetEvent checkEvent;
     private bool checkInProgress = false;
-    private Thread setterThread;
+    private Thread listenThread;
     private ManualResetEvent stopEvent;
 
     /// <summary>
@@ -166,8 +166,8 @@ namespace SmartClient.BusinessLogic.Manager
             bgId = null;
             // The interval setting is in seconds; a signal on checkEvent from an acknowledge or
             // CheckAlarms cuts the wait short.
-            System.TimeSpan mSecToCheckAlarms = System.TimeSpan.FromSeconds(SettingsManager.Instance.SystemAlarmsIntervall);
-            checkEvent.WaitOne(mSecToCheckAlarms);
+            System.TimeSpan checkAlarmsInterval = System.TimeSpan.FromSeconds(SettingsManager.Instance.SystemAlarmsIntervall);
+            checkEvent.WaitOne(checkAlarmsInterval);
           }
           catch (ThreadAbortException)
           {
@@ -258,21 +258,21 @@ namespace SmartClient.BusinessLogic.Manager
 
     public void StartListen()
     {
-      if (setterThread == null)
+      if (listenThread == null)
       {
-        setterThread = new Thread(listen);
+        listenThread = new Thread(listen);
         stopEvent = new ManualResetEvent(false);
         checkEvent = new AutoResetEvent(false);
         // The thread starts before checkEvent is set, so the first check runs right after the
         // initial wait in check.
-        setterThread.Start();
+        listenThread.Start();
         checkEvent.Set();
       }
     }
 
     public void StopListen()
     {
-      if (setterThread != null && setterThread.IsAlive)
+      if (listenThread != null && listenThread.IsAlive)
       {
         // checkEvent is set before stopEvent so a thread waiting out the poll interval wakes and
         // then sees the stop.
@@ -280,14 +280,14 @@ namespace SmartClient.BusinessLogic.Manager
         stopEvent.Set();
         // The thread gets one second to exit; if it is still running, for example blocked in a
         // request, it is aborted.
-        setterThread.Join(1000);
-        if (setterThread.IsAlive)
+        listenThread.Join(1000);
+        if (listenThread.IsAlive)
         {
-          setterThread.Abort();
+          listenThread.Abort();
         }
         checkEvent = null;
         stopEvent = null;
-        setterThread = null;
+        listenThread = null;
       }
     }
 
