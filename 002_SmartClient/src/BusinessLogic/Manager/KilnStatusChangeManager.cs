@@ -86,13 +86,13 @@ namespace SmartClient.BusinessLogic.Manager
             // JSON null, so callers must check for null.
             if (ManagerFactory.Instance.SessionManager.ServerHasMinimumVersion(10, 5, 5, 0))
             {
-                string SOAPResult = Helper.FireRESTWebAccessGET("phasesForContinue/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
+                string resultJson = Helper.FireRESTWebAccessGET("phasesForContinue/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
 
-                if (!string.IsNullOrWhiteSpace(SOAPResult))
+                if (!string.IsNullOrWhiteSpace(resultJson))
                 {
-                    List<webaccess.Phase> info = JsonConvert.DeserializeObject<List<webaccess.Phase>>(SOAPResult);
+                    List<webaccess.Phase> phases = JsonConvert.DeserializeObject<List<webaccess.Phase>>(resultJson);
 
-                    return info == null ? null : info.Select(fromWebAccess).ToList();
+                    return phases == null ? null : phases.Select(fromWebAccess).ToList();
                 }
             }
             return null;

@@ -23,15 +23,15 @@ namespace SmartClient.BusinessLogic.Manager
 
             // No session id is sent; the route takes only the language code and the explicit
             // server.
-            string SOAPResult = Helper.FireRESTWebAccessGET("customerLanguageTexts/" + isoCode, server);
+            string resultJson = Helper.FireRESTWebAccessGET("customerLanguageTexts/" + isoCode, server);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                List<webaccess.LanguageText> text = JsonConvert.DeserializeObject<List<webaccess.LanguageText>>(SOAPResult);
+                List<webaccess.LanguageText> texts = JsonConvert.DeserializeObject<List<webaccess.LanguageText>>(resultJson);
 
                 // A JSON null body, like a blank body, returns the empty list.
-                if (text != null)
-                    items = text.Select(fromWebAccess).ToList();
+                if (texts != null)
+                    items = texts.Select(fromWebAccess).ToList();
             }
 
             return items;

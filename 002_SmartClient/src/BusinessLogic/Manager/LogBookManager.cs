@@ -16,13 +16,13 @@ namespace SmartClient.BusinessLogic.Manager
     {
         public List<LogBookEntryOut> GetOpenLogBookEntries(Guid kilnId)
         {
-            var SOAPResult = Helper.FireRESTWebAccessGET("openLogBookEntries/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
+            var resultJson = Helper.FireRESTWebAccessGET("openLogBookEntries/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
                 // The list getters return an empty list for a blank answer; a JSON null body makes
                 // the ToList call throw.
-                return JsonConvert.DeserializeObject<List<LogBookEntryOut>>(SOAPResult).ToList();
+                return JsonConvert.DeserializeObject<List<LogBookEntryOut>>(resultJson).ToList();
             }
 
             return new List<LogBookEntryOut>();
@@ -39,11 +39,11 @@ namespace SmartClient.BusinessLogic.Manager
 
         public List<LogBookTypeState> GetTypeStates()
         {
-            var SOAPResult = Helper.FireRESTWebAccessGET("logBookTypeStates/" + ManagerFactory.Instance.SessionManager.SessionId);
+            var resultJson = Helper.FireRESTWebAccessGET("logBookTypeStates/" + ManagerFactory.Instance.SessionManager.SessionId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                return JsonConvert.DeserializeObject<List<LogBookTypeState>>(SOAPResult).ToList();
+                return JsonConvert.DeserializeObject<List<LogBookTypeState>>(resultJson).ToList();
             }
 
             return new List<LogBookTypeState>();
@@ -51,11 +51,11 @@ namespace SmartClient.BusinessLogic.Manager
 
         public List<LogBookType> GetTypes()
         {
-            var SOAPResult = Helper.FireRESTWebAccessGET("logBookTypes/" + ManagerFactory.Instance.SessionManager.SessionId);
+            var resultJson = Helper.FireRESTWebAccessGET("logBookTypes/" + ManagerFactory.Instance.SessionManager.SessionId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                return JsonConvert.DeserializeObject<List<LogBookType>>(SOAPResult).ToList();
+                return JsonConvert.DeserializeObject<List<LogBookType>>(resultJson).ToList();
             }
 
             return new List<LogBookType>();
@@ -63,11 +63,11 @@ namespace SmartClient.BusinessLogic.Manager
 
         public List<LogBookPriority> GetPriorities()
         {
-            var SOAPResult = Helper.FireRESTWebAccessGET("logBookPriorities/" + ManagerFactory.Instance.SessionManager.SessionId);
+            var resultJson = Helper.FireRESTWebAccessGET("logBookPriorities/" + ManagerFactory.Instance.SessionManager.SessionId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                return JsonConvert.DeserializeObject<List<LogBookPriority>>(SOAPResult).ToList();
+                return JsonConvert.DeserializeObject<List<LogBookPriority>>(resultJson).ToList();
             }
 
             return new List<LogBookPriority>();
@@ -81,11 +81,11 @@ namespace SmartClient.BusinessLogic.Manager
         public LogBookEntyEnabledStates GetEnabledStatesNewLogBookEntry(Guid kilnId)
         {
             // Null when the server answers blank.
-            var SOAPResult = Helper.FireRESTWebAccessGET("enabledStatesNewLogBookEntry/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
+            var resultJson = Helper.FireRESTWebAccessGET("enabledStatesNewLogBookEntry/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                return JsonConvert.DeserializeObject<LogBookEntyEnabledStates>(SOAPResult);
+                return JsonConvert.DeserializeObject<LogBookEntyEnabledStates>(resultJson);
             }
 
             return null;
@@ -100,11 +100,11 @@ namespace SmartClient.BusinessLogic.Manager
         {
             // Same route as the list getter with the entry id appended; null when the answer is
             // blank.
-            var SOAPResult = Helper.FireRESTWebAccessGET("openLogBookEntries/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId + "/" + entryId);
+            var resultJson = Helper.FireRESTWebAccessGET("openLogBookEntries/" + ManagerFactory.Instance.SessionManager.SessionId + "/" + kilnId + "/" + entryId);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                return JsonConvert.DeserializeObject<LogBookEntryOut>(SOAPResult);
+                return JsonConvert.DeserializeObject<LogBookEntryOut>(resultJson);
             }
 
             return null;
