@@ -128,7 +128,7 @@ namespace SmartClient.BusinessLogic.Manager
             string dryingProgram = status.DryingProgram;
             string dryingPhase = status.DryingPhase;
             // Both duration strings stay null when the server leaves the duration unspecified.
-            string durationProcess = status.ProcessDurationHoursSpecified ? Helper.FormatProcessHours(status.ProcessDurationHours) : null;
+            string processDurationHours = status.ProcessDurationHoursSpecified ? Helper.FormatProcessHours(status.ProcessDurationHours) : null;
             string processDuration = status.ProcessDurationHoursSpecified ? Helper.FormatDryingTime(TimeSpan.FromHours(status.ProcessDurationHours)) : null;
             string remainingTime =
                 @status.RemainingProcessDurationHoursSpecified && @status.RemainingProcessDurationHours.HasValue
@@ -144,14 +144,14 @@ namespace SmartClient.BusinessLogic.Manager
             string finalMoistureNominalValue = status.NominalFinalHumidityControlValueSpecified ? Helper.FormatNumber(status.NominalFinalHumidityControlValue, 1) : string.Empty;
             string kilnName = status.KilnAlias;
             var state = fromWebAccess(status.State);
-            string currentPower = status.ElectricEnergy.ToString();
+            string electricEnergy = status.ElectricEnergy.ToString();
             string powerValueString = Helper.FormatNumber(status.ElectricPower, 1);
             // Thermic energy is divided by 1000 before display with three decimals, so 12345
             // becomes 12.345.
             string energyValueString = Helper.FormatNumber((status.ThermicEnergy / 1000.0), 3);
             string kwValueString = status.ThermicPower.ToString();
 
-            return new KilnStatusInfo(dryingValueString, dryingProgram, dryingPhase, durationProcess, processDuration, remainingTime, eta, finalMoistureValue, finalMoistureNominalValue, kilnName, state, currentPower, powerValueString, energyValueString, kwValueString,
+            return new KilnStatusInfo(dryingValueString, dryingProgram, dryingPhase, processDurationHours, processDuration, remainingTime, eta, finalMoistureValue, finalMoistureNominalValue, kilnName, state, electricEnergy, powerValueString, energyValueString, kwValueString,
                 fromWebAccess(status.TempClimateZone1), fromWebAccess(status.TempClimateBooster), fromWebAccess(status.TempClimateZone1003), fromWebAccess(status.VntInfo), fromWebAccess(status.HumInfo), fromWebAccess(status.HeatingInfo),
                 fromWebAccess(status.DehumInfo), status.HasOpenLogBookEntriesSpecified ? status.HasOpenLogBookEntries : false
             );
@@ -164,13 +164,13 @@ namespace SmartClient.BusinessLogic.Manager
         {
             List<KilnStatusInfo> status = new List<KilnStatusInfo>();
 
-            List<Guid> kilns = new List<Guid>();
+            List<Guid> kilnIds = new List<Guid>();
             if (kilnId.HasValue)
-                kilns.Add(kilnId.Value);
+                kilnIds.Add(kilnId.Value);
             else if (block != null)
-                block.Kilns.ToList().ForEach(bk => kilns.Add(bk.Id)); 
+                block.Kilns.ToList().ForEach(bk => kilnIds.Add(bk.Id)); 
             else
-                ManagerFactory.Instance.KilnManager.GetKilns().ToList().ForEach(k => kilns.Add(k.Id)); 
+                ManagerFactory.Instance.KilnManager.GetKilns().ToList().ForEach(k => kilnIds.Add(k.Id)); 
 
             string sessionId = ManagerFactory.Instance.SessionManager.SessionId;
             string langCode = SettingsManager.Instance.LanguageIsoCode;
@@ -181,26 +181,26 @@ namespace SmartClient.BusinessLogic.Manager
             }
             else
             {
-                status = getKilnStatus(kilns, sessionId, langCode);
+                status = getKilnStatus(kilnIds, sessionId, langCode);
             }
 
             return status;
         }
 
-        private static List<KilnStatusInfo> getKilnStatus(List<Guid> kilns, string sessionId, string langCode)
+        private static List<KilnStatusInfo> getKilnStatus(List<Guid> kilnIds, string sessionId, string langCode)
         {
             List<KilnStatusInfo> kilnStatus = new List<KilnStatusInfo>();
 
             // One request per kiln. Kilns whose answer is blank are skipped, so the result may be
             // shorter than the id list, and its order follows the id list.
-            kilns.ForEach(
+            kilnIds.ForEach(
                 k =>
                 {
-                    string SOAPResult = Helper.FireRESTWebAccessGET("kilnState/" + sessionId + "/" + k + "/" + langCode);
+                    string resultJson = Helper.FireRESTWebAccessGET("kilnState/" + sessionId + "/" + k + "/" + langCode);
 
-                    if (!string.IsNullOrWhiteSpace(SOAPResult))
+                    if (!string.IsNullOrWhiteSpace(resultJson))
                     {
-                        webaccess.KilnStateInfo info = JsonConvert.DeserializeObject<webaccess.KilnStateInfo>(SOAPResult);
+                        webaccess.KilnStateInfo info = JsonConvert.DeserializeObject<webaccess.KilnStateInfo>(resultJson);
 
                         kilnStatus.Add(fromWebAccess(info));
                     }
@@ -214,15 +214,15 @@ namespace SmartClient.BusinessLogic.Manager
             List<KilnStatusInfo> kilnStatus = new List<KilnStatusInfo>();
 
           
-            string SOAPResult = Helper.FireRESTWebAccessGET("blockKilnStates/" + sessionId + "/" + blockId + "/" + langCode);
+            string resultJson = Helper.FireRESTWebAccessGET("blockKilnStates/" + sessionId + "/" + blockId + "/" + langCode);
 
-            if (!string.IsNullOrWhiteSpace(SOAPResult))
+            if (!string.IsNullOrWhiteSpace(resultJson))
             {
-                List<webaccess.KilnStateInfo> info = JsonConvert.DeserializeObject<List<webaccess.KilnStateInfo>>(SOAPResult);
-                if (info != null)
+                List<webaccess.KilnStateInfo> infos = JsonConvert.DeserializeObject<List<webaccess.KilnStateInfo>>(resultJson);
+                if (infos != null)
                 {
                     // Order follows the server's list; a JSON null answer gives an empty list.
-                    kilnStatus = info.Select(fromWebAccess).ToList();
+                    kilnStatus = infos.Select(fromWebAccess).ToList();
                 }
             }
 
