@@ -147,11 +147,11 @@ namespace SmartClient.BusinessLogic.Manager
         /// <summary>
         /// Null input gives null. Null elements stay null in the result.
         /// </summary>
-        IList<TrendValueWithDateTime> fromWebAccess(IList<Core.webaccess.TrendValueWithDateTime> currentPlcValues)
+        IList<TrendValueWithDateTime> fromWebAccess(IList<Core.webaccess.TrendValueWithDateTime> trendValues)
         {
-            if (currentPlcValues == null)
+            if (trendValues == null)
                 return null;
-            return currentPlcValues.Select(this.fromWebAccess).ToList();
+            return trendValues.Select(this.fromWebAccess).ToList();
         }
 
         TrendValueWithDateTime fromWebAccess(Core.webaccess.TrendValueWithDateTime value)
