@@ -96,7 +96,7 @@ namespace SmartClient.UI
 					.ToList();
 			}
 
-			return infos.Select(info => new AlarmListViewItem(info.Id, info.Kind, getImageBackgroundColor(info), getAlarmInfoText(info, isKilnAlarms), getText2(info)))
+			return infos.Select(info => new AlarmListViewItem(info.Id, info.Kind, getImageBackgroundColor(info), getAlarmInfoText(info, isKilnAlarms), getInfoText(info)))
 						.ToList();
 		}
 
@@ -500,31 +500,31 @@ namespace SmartClient.UI
 			return Color.Transparent;
 		}
 		
-		private static string getText2(KilnAlarmInfo alarmInfoEntry)
+		private static string getInfoText(KilnAlarmInfo alarmInfoEntry)
 		{
-		    var text2 = string.Empty;
+		    var infoText = string.Empty;
 
 		    if (alarmInfoEntry.ActivationDate.HasValue)
 		    {
-		        // Always false here, because text2 is still empty at this point; the check keeps
+		        // Always false here, because infoText is still empty at this point; the check keeps
 		        // all three blocks in the same shape.
-		        if (!string.IsNullOrEmpty(text2))
+		        if (!string.IsNullOrEmpty(infoText))
 		        {
-		            text2 += ", ";
+		            infoText += ", ";
 		        }
 
-		        text2 += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.ActivationTime) + "=" +
+		        infoText += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.ActivationTime) + "=" +
 		                 Helper.FormatDateTime(alarmInfoEntry.ActivationDate.Value, true);
 		    }
 
 		    if (alarmInfoEntry.DeactivationDate.HasValue)
 		    {
-		        if (!string.IsNullOrEmpty(text2))
+		        if (!string.IsNullOrEmpty(infoText))
 		        {
-		            text2 += ", ";
+		            infoText += ", ";
 		        }
 
-		        text2 += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.DeactivationTime) + "=" +
+		        infoText += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.DeactivationTime) + "=" +
 		                 Helper.FormatDateTime(alarmInfoEntry.DeactivationDate.Value, true);
 		    }
 
@@ -532,22 +532,22 @@ namespace SmartClient.UI
 		    {
 		        // The acknowledgement part goes on its own line, while activation and deactivation
 		        // share the first line separated by a comma.
-		        if (!string.IsNullOrEmpty(text2))
+		        if (!string.IsNullOrEmpty(infoText))
 		        {
-		            text2 += Environment.NewLine;
+		            infoText += Environment.NewLine;
 		        }
 
-		        text2 += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.AcknowledgementTime) +
+		        infoText += LanguageProvider.Instance.GetText(LanguageItems.KilnAlarmTableAdapter.AcknowledgementTime) +
 		                 "=" + Helper.FormatDateTime(alarmInfoEntry.AcknowledgeDate.Value, true);
 
 		        if (!string.IsNullOrEmpty(alarmInfoEntry.AcknowledgedBy))
 		        {
-		            text2 += ", " + LanguageProvider.Instance.GetText(LanguageItems.Global.User) + "=" +
+		            infoText += ", " + LanguageProvider.Instance.GetText(LanguageItems.Global.User) + "=" +
 		                     alarmInfoEntry.AcknowledgedBy;
 		        }
 		    }
 
-		    return text2;
+		    return infoText;
 		}
 
         private static void tryRefreshWithProgress(PageBase context, Action action, string errorTitle, Action retryAction, bool suspendIsPermanent)
