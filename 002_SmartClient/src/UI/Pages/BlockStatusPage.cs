@@ -63,7 +63,7 @@ namespace SmartClient.UI.Pages
       /// medium font. A line break comes first, then each zone line, and a zone line is added only
       /// when its nominal value is present.
       /// </summary>
-      private FormattedString getText2(KilnStatusInfo statusInfoEntry)
+      private FormattedString getInfoText(KilnStatusInfo statusInfoEntry)
       {
          double smallFontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label));
          double mediumFontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
@@ -238,7 +238,7 @@ namespace SmartClient.UI.Pages
                   }
                }
 
-               return new BlockListViewItem(info.StatusMainNetPC, info.KilnAlias, info.HasOpenLogBookEntries, areAllEntriesAlarmInfos, getText2(info));
+               return new BlockListViewItem(info.StatusMainNetPC, info.KilnAlias, info.HasOpenLogBookEntries, areAllEntriesAlarmInfos, getInfoText(info));
             }).ToList();
 
             SettingsManager.Instance.LogNow(LogEntryType.Info, $"Getting block info took {watch.Elapsed.TotalSeconds:F1} s");
