@@ -36,7 +36,7 @@ namespace SmartClient.UI.Pages
       private void createControls()
       {
          StackLayout layout;
-         this.CreateChooser<Block>(LanguageItems.Global.ChooseBlock, onBlockLabelEntryChosen, out layout, out blockChooser);
+         this.CreateChooser<Block>(LanguageItems.Global.ChooseBlock, onBlockChooserEntryChosen, out layout, out blockChooser);
          RootStackLayout.Children.Add(layout);
 
          this.blockAlarmButton = new Button();
@@ -275,7 +275,7 @@ namespace SmartClient.UI.Pages
          MainController.Instance.ShowBlockAlarms(this, blockChooser.SelectedItem);
       }
 
-      private void onBlockLabelEntryChosen(object sender, EventArgs e)
+      private void onBlockChooserEntryChosen(object sender, EventArgs e)
       {
          // Skips the selection change while a refresh is running, so two refreshes never overlap.
          // The running refresh reads the chooser's current selection anyway.
