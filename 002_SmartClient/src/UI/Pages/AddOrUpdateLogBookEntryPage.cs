@@ -66,7 +66,7 @@ namespace SmartClient.UI.Pages
 
         Label typeLabel;
 
-        List<LogBookTypeState> typeStateChanges;
+        List<LogBookTypeState> typeStates;
 
         public override bool AlignToolbarItems
         {
@@ -150,8 +150,8 @@ namespace SmartClient.UI.Pages
             contentStackLayout.Children.Add(textEditor);
             contentStackLayout.Children.Add(photosButton);
 
-            var page = new ScrollView { Content = contentStackLayout };
-            RootStackLayout.Children.Add(page);
+            var scrollView = new ScrollView { Content = contentStackLayout };
+            RootStackLayout.Children.Add(scrollView);
 
             okToolbarItem = new ToolbarItem { Text = GetLangText(LanguageItems.Global.Ok), Order = ToolbarItemOrder.Primary };
             okToolbarItem.Clicked += onOkToolbarItemClicked;
@@ -169,7 +169,7 @@ namespace SmartClient.UI.Pages
         void fillStates(Guid stateIdToSelect)
         {
             Guid typeId = typeChooser.SelectedItem.ID;
-            stateChooser.SetEntries(typeStateChanges.Where(s => s.TypeId.Equals(typeId)).Select(state => new LogBookState(state.ID, state.Name, state.LanguageId)).ToList(),
+            stateChooser.SetEntries(typeStates.Where(s => s.TypeId.Equals(typeId)).Select(state => new LogBookState(state.ID, state.Name, state.LanguageId)).ToList(),
                 state => state.ID.Equals(stateIdToSelect));
         }
 
@@ -327,7 +327,7 @@ namespace SmartClient.UI.Pages
 
                 List<LogBookPriority> priorities = ManagerFactory.Instance.LogBookManager.GetPriorities();
                 List<LogBookType> types = ManagerFactory.Instance.LogBookManager.GetTypes();
-                typeStateChanges = ManagerFactory.Instance.LogBookManager.GetTypeStates();
+                typeStates = ManagerFactory.Instance.LogBookManager.GetTypeStates();
 
                 // Filling the controls raises change events. showInProgress keeps them from
                 // marking the page as changed, as long as they fire during this call.
