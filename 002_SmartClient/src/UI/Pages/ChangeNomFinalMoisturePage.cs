@@ -60,7 +60,7 @@ namespace SmartClient.UI.Pages
 
       private void createControls()
       {
-         StackLayout horizontalLayout = new StackLayout { Orientation = StackOrientation.Vertical };
+         StackLayout verticalLayout = new StackLayout { Orientation = StackOrientation.Vertical };
 
          this.nomFinalMoistureLabel = new Label
          {
@@ -78,10 +78,10 @@ namespace SmartClient.UI.Pages
          nomFinalMoistureEntry.TextChanged += onNomFinalMoistureEntryTextChanged;
          nomFinalMoistureEntry.Completed += onNomFinalMoistureEntryCompleted;
 
-         horizontalLayout.Children.Add(nomFinalMoistureLabel);
-         horizontalLayout.Children.Add(nomFinalMoistureEntry);
+         verticalLayout.Children.Add(nomFinalMoistureLabel);
+         verticalLayout.Children.Add(nomFinalMoistureEntry);
 
-         RootStackLayout.Children.Add(horizontalLayout);
+         RootStackLayout.Children.Add(verticalLayout);
 
          this.okToolbarItem = new ToolbarItem()
          {
