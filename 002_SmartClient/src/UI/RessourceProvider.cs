@@ -192,12 +192,12 @@ namespace SmartClient.UI
 
             // Two threads can both miss the cache and both load; TryAdd keeps the first value and
             // the second caller still returns its own copy.
-            var @object = getValue(id);
+            var loadedValue = getValue(id);
             // A null from the loader is cached too, so a later call returns null without trying to
             // load again.
-            ressourceById.TryAdd(id, @object);
+            ressourceById.TryAdd(id, loadedValue);
 
-            return @object;
+            return loadedValue;
         }
 
         private ImageSource getSelectionImage(bool selected)
