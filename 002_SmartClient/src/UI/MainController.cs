@@ -59,8 +59,7 @@ namespace SmartClient.UI
                 int count = mainPage.Navigation.NavigationStack.Count;
                 if (1 <= count)
                 {
-                    ContentPage currentPage = mainPage.Navigation.NavigationStack[count - 1] as ContentPage;
-                    return currentPage;
+                    return mainPage.Navigation.NavigationStack[count - 1] as ContentPage;
                 }
             }
             return null;
@@ -98,9 +97,7 @@ namespace SmartClient.UI
             // Arguments: auto-login if possible, and do not force the certificate link to be
             // shown.
             LoginPage loginPage = new LoginPage(true, false);
-            NavigationPage navigationPage = new NavigationPage(loginPage);
-
-            return navigationPage;
+            return new NavigationPage(loginPage);
         }
 
         public void Login(LoginPage loginPage, string loginName, string password, string server, string certLink)
