@@ -147,7 +147,7 @@ namespace SmartClient.UI.Pages
 			}
 			// The root stays hidden until a subclass calls ShowRootControl. Disappearing hides it
 			// again.
-			StackLayout stackLayout = new StackLayout
+			RootStackLayout = new StackLayout
 			{
 				VerticalOptions = LayoutOptions.FillAndExpand,
 				Orientation = StackOrientation.Vertical,
@@ -155,28 +155,26 @@ namespace SmartClient.UI.Pages
 				IsVisible = false,
 				Padding = ScreenHelper.GetPadding()
 			};
-			RootStackLayout = stackLayout;
 			Content = RootStackLayout;
 			ToolbarItem toolbarItem = new ToolbarItem
 			{
 				Text = "...",
 				Order = ToolbarItemOrder.Primary
 			};
-			ToolbarItem toolbarItem2 = toolbarItem;
 			if (Helper.CurrentDevice == CurrentDevice.iOS)
 			{
-				toolbarItem2.IconImageSource = ImageSource.FromFile("Settings24x24.png");
+				toolbarItem.IconImageSource = ImageSource.FromFile("Settings24x24.png");
 			}
 			else if (Helper.CurrentDevice == CurrentDevice.Android)
 			{
-				toolbarItem2.IconImageSource = ImageSource.FromFile("Settings24x24white.png");
+				toolbarItem.IconImageSource = ImageSource.FromFile("Settings24x24white.png");
 			}
 			else
 			{
-				toolbarItem2.IconImageSource = ImageSource.FromFile("");
+				toolbarItem.IconImageSource = ImageSource.FromFile("");
 			}
-			toolbarItem2.Clicked += onInfoToolBarItemClicked;
-			ToolbarItems.Add(toolbarItem2);
+			toolbarItem.Clicked += onInfoToolBarItemClicked;
+			ToolbarItems.Add(toolbarItem);
 			setBackButtonTitle();
 			SizeChanged += onPageBaseSizeChanged;
 		}
