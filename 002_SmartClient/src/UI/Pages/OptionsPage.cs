@@ -78,21 +78,21 @@ namespace SmartClient.UI.Pages
 			this.demoCell = new SwitchViewCell(NamedSize.Small, true, 1.2, 2);
 			this.demoCell.SwitchToggled += this.onDemoCellSwitchToggled;
 
-			var section1 = new TableSection();
-			section1.Add(this.demoCell);
+			var demoSection = new TableSection();
+			demoSection.Add(this.demoCell);
 
 			this.languageCell = new ChooseEntryViewCell(this, NamedSize.Small, NamedSize.Medium, 1.2, 2, new LanguageEntryFormatter());
 			this.languageCell.EntryChosen += this.onLanguageCellEntryChosen;
 
-			var section2 = new TableSection();
-			section2.Add(this.languageCell);
+			var languageSection = new TableSection();
+			languageSection.Add(this.languageCell);
 
 			// The trend duration ranges from 1 to 120 hours.
 			this.trendDurationCell = new ChooseEntryViewCell(this, NamedSize.Small, NamedSize.Medium, 3, 1, new HoursEntryFormatter(1, 120));
 			this.trendDurationCell.EntryChosen += this.onTrendDurationCellEntryChosen;
 
-			var section3 = new TableSection();
-			section3.Add(this.trendDurationCell);
+			var trendDurationSection = new TableSection();
+			trendDurationSection.Add(this.trendDurationCell);
 
 			// The alarm interval is chosen from 1 to 90 minutes; the page and timeout cells below
 			// take 5 to 120 seconds.
@@ -103,10 +103,10 @@ namespace SmartClient.UI.Pages
 			this.timeoutCell = new ChooseEntryViewCell(this, NamedSize.Small, NamedSize.Medium, 3, 1, new SecondsEntryFormatter(5, 120));
 			this.timeoutCell.EntryChosen += this.onTimeoutCellEntryChosen;
 
-			var section4 = new TableSection();
-			section4.Add(this.refreshAlarmsCell);
-			section4.Add(this.refreshPagesCell);
-			section4.Add(this.timeoutCell);
+			var intervalsSection = new TableSection();
+			intervalsSection.Add(this.refreshAlarmsCell);
+			intervalsSection.Add(this.refreshPagesCell);
+			intervalsSection.Add(this.timeoutCell);
 
 			this.resetButtonCell = new ButtonViewCell()
 			{
@@ -114,16 +114,16 @@ namespace SmartClient.UI.Pages
 			};
 			this.resetButtonCell.ButtonClicked += this.onResetButtonCellButtonClicked;
 
-			var section5 = new TableSection();
-			section5.Add(this.resetButtonCell);
+			var resetSection = new TableSection();
+			resetSection.Add(this.resetButtonCell);
 
 			this.tableView.Root = new TableRoot
 			{
-				section1,
-				section2,
-				section3,
-				section4,
-				section5,
+				demoSection,
+				languageSection,
+				trendDurationSection,
+				intervalsSection,
+				resetSection,
 			};
 
 			RootStackLayout.Children.Add(this.tableView);
