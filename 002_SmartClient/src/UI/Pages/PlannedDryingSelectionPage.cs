@@ -113,9 +113,8 @@ namespace SmartClient.UI.Pages
 
         private FormattedString getText(PlannedDrying drying, bool withKilnAlias)
         {
-            // The name says big, but this is the Micro size, used for captions next to Small
-            // values.
-            double fontSizeBig = Device.GetNamedSize(NamedSize.Micro, typeof(Label));
+            // The Micro size, used for captions next to Small values.
+            double captionFontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label));
             double fontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
 
             var result = new FormattedString();
@@ -139,19 +138,19 @@ namespace SmartClient.UI.Pages
             {
                 result.Spans.Add(new Span() { Text = System.Environment.NewLine });
 
-                addCaptionAndValue(result, LanguageItems.Global.CustomerName, drying.ChargeInfo.CustomerName, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.OrderNumber, drying.ChargeInfo.OrderNumber, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.ChargeNumber, drying.ChargeInfo.ChargeNumber, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.Dimension, drying.ChargeInfo.Dimension, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.WoodKind, drying.ChargeInfo.WoodKind, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.WoodThickness, " [mm]: ", drying.ChargeInfo.WoodThickness, 1, fontSizeBig, fontSize);
-                addCaptionAndValue(result, LanguageItems.Global.Volume, " [m³]: ", drying.ChargeInfo.Volume, 2, fontSizeBig, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.CustomerName, drying.ChargeInfo.CustomerName, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.OrderNumber, drying.ChargeInfo.OrderNumber, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.ChargeNumber, drying.ChargeInfo.ChargeNumber, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.Dimension, drying.ChargeInfo.Dimension, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.WoodKind, drying.ChargeInfo.WoodKind, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.WoodThickness, " [mm]: ", drying.ChargeInfo.WoodThickness, 1, captionFontSize, fontSize);
+                addCaptionAndValue(result, LanguageItems.Global.Volume, " [m³]: ", drying.ChargeInfo.Volume, 2, captionFontSize, fontSize);
 
                 // Final moisture text starting with "0.0" or "0,0" is treated as unset, in either
                 // decimal separator. So "0.05" is hidden but "0.5" is shown.
                 if (!String.IsNullOrWhiteSpace(drying.ChargeInfo.FinalMoisture) && !drying.ChargeInfo.FinalMoisture.StartsWith("0.0") && !drying.ChargeInfo.FinalMoisture.StartsWith("0,0"))
                 {
-                    addCaptionAndValue(result, LanguageItems.Global.FinalMoisture, drying.ChargeInfo.FinalMoisture, fontSizeBig, fontSize, " [%]: ");
+                    addCaptionAndValue(result, LanguageItems.Global.FinalMoisture, drying.ChargeInfo.FinalMoisture, captionFontSize, fontSize, " [%]: ");
                 }
             }
 
