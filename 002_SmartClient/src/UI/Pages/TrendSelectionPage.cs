@@ -51,7 +51,7 @@ namespace SmartClient.UI.Pages
 			var iso = SettingsManager.Instance.LanguageIsoCode;
 			// All trend ids are looked up with the current language so that the names come back
 			// translated.
-			var trends = ManagerFactory.Instance.TrendManager.GetTrendAttributes(Helper.GetAllTrendIds(), iso);
+			var trendAttributes = ManagerFactory.Instance.TrendManager.GetTrendAttributes(Helper.GetAllTrendIds(), iso);
 
 			List<int> trendIdsToDisplay;
 			if (showSelectionForTable)
@@ -63,7 +63,7 @@ namespace SmartClient.UI.Pages
 				trendIdsToDisplay = SettingsManager.Instance.TrendIdsToDisplayInGraphic;
 			}
 
-			var list = trends.Select(
+			var list = trendAttributes.Select(
 					att => new TrendSelectionListViewItem(
 						trendIdsToDisplay.Any(t => t == att.Id),
 						att.Id,
