@@ -219,9 +219,9 @@ namespace SmartClient.UI.Pages
             // now.
             var startDateTime = DateTime.Now.AddHours(-1 * SettingsManager.Instance.TrendDuration);
             var userLanguage = SettingsManager.Instance.LanguageIsoCode;
-            var tm = ManagerFactory.Instance.TrendManager;
-            var trends = tm.GetCurrentTrendData(kilnChooser.SelectedItem, startDateTime, trendIds);
-            var trendAttributes = tm.GetTrendAttributes(trendIds, userLanguage);
+            var trendManager = ManagerFactory.Instance.TrendManager;
+            var trends = trendManager.GetCurrentTrendData(kilnChooser.SelectedItem, startDateTime, trendIds);
+            var trendAttributes = trendManager.GetTrendAttributes(trendIds, userLanguage);
             trendIds.ForEach(trendId =>
                 {
                     addDataPoints(model, trendId, trendAttributes, trends);
