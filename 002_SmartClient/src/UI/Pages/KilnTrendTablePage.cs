@@ -551,13 +551,13 @@ namespace SmartClient.UI.Pages
 				// weitere Einträge an die Tabelle anhängen
 				if (button.Tag is List<KeyValuePair<DateTime, IList<ItemIdPlusValue>>> tableEntries)
 				{
-					var hdl = MainController.Instance.PlattformManager.GetMainWindowHandle();
+					var mainWindowHandle = MainController.Instance.PlattformManager.GetMainWindowHandle();
 					MainController.Instance.PlattformManager.ShowProgressDialog(string.Empty,
 																				() => ScreenHelper.RunOnUIThread(() => extendTable(tableEntries)),
 																				null,
 																				ex => MBAlertDialog.ShowOkOnly(this, GetLangText(DomainItems.LanguageItems.Global.RefreshFailed), ex.Message, null),
 																				null,
-																				hdl);
+																				mainWindowHandle);
 				}
 			}
 		}
