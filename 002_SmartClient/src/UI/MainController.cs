@@ -71,7 +71,7 @@ namespace SmartClient.UI
         /// </summary>
         public string GetCustomerName()
         {
-            var customerName = (string)null;
+            string customerName = null;
 
             if (SettingsManager.Instance.IsDemo)
             {
