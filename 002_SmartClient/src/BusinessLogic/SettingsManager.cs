@@ -354,16 +354,15 @@ namespace SmartClient.BusinessLogic
             // its own re-read and update of the row.
             var options = getOptions(connection);
 
-            // ConnectionTimeout and RefreshIntervall both default to the value of
-            // CLEAN_LOG_DB_INTERVAL_ENTRIES, which is 10.
+            // ConnectionTimeout and RefreshIntervall both default to 10 seconds.
             if (options.ConnectionTimeout <= 0)
-                updateOptions(newOpt => newOpt.ConnectionTimeout = CLEAN_LOG_DB_INTERVAL_ENTRIES, connection);
+                updateOptions(newOpt => newOpt.ConnectionTimeout = 10, connection);
 
             if (options.SystemAlarmsIntervall <= 0)
                 updateOptions(newOpt => newOpt.SystemAlarmsIntervall = 60, connection);
 
             if (options.RefreshIntervall <= 0)
-                updateOptions(newOpt => newOpt.RefreshIntervall = CLEAN_LOG_DB_INTERVAL_ENTRIES, connection);
+                updateOptions(newOpt => newOpt.RefreshIntervall = 10, connection);
 
             if (string.IsNullOrEmpty(options.LanguageIsoCode))
                 updateOptions(
